@@ -769,7 +769,7 @@ namespace TALTEDEX.Parametereditor
             dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
             dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
             dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-            this.DockPanelMain.Skin = dockPanelSkin1;
+            this.DockPanelMain.Theme = new DockPanelTheme.PlainTheme(dockPanelSkin1);
             this.DockPanelMain.TabIndex = 7;
             // 
             // contextMenuStripParameter
