@@ -32,6 +32,20 @@ namespace KLboxInbetriebnahme.Model
             return (ZeitprogrammTag)this.MemberwiseClone();
         }
 
+        public ZeitprogrammTag DeepClone()
+        {
+            // A new day with new segments and no subscribers, so edits of the copy reach no one
+            // who watches the original.
+            ZeitprogrammTag copy = new ZeitprogrammTag();
+            for (int i = 0; i < Segment.Length; i++)
+            {
+                copy.Segment[i].StartZeit = Segment[i].StartZeit;
+                copy.Segment[i].EndZeit = Segment[i].EndZeit;
+                copy.Segment[i].Luftstufe = Segment[i].Luftstufe;
+            }
+            return copy;
+        }
+
         #region INotifyPropertyChanged Members
         private void InvokePropertyChanged(String propertyName)
         {
