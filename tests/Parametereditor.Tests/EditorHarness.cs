@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using TALTEDEX.Interface;
@@ -71,6 +73,56 @@ namespace Parametereditor.Tests
             Pump(() => false, 200);
         }
 
+        // Answers the modal dialogs that a handler opens: each is handed to act until act takes it
+        public static List<string> OnDialogs(params Func<Form, bool>[] acts)
+        {
+            List<string> seen = new List<string>();
+            Queue<Func<Form, bool>> q = new Queue<Func<Form, bool>>(acts);
+            Timer t = new Timer();
+            t.Interval = 100;
+            t.Tick += delegate
+            {
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal);
+                if (f == null || q.Count == 0) return;
+                seen.Add(f.Text + ": " + string.Join(" ", All(f).Where(c => c is Label).Select(c => c.Text)));
+                if (q.Peek()(f)) q.Dequeue();
+                if (q.Count == 0) t.Stop();
+            };
+            t.Start();
+            return seen;
+        }
+
+        public static Func<Form, bool> Click(string buttonText)
+        {
+            return f =>
+            {
+                Button b = All(f).OfType<Button>().FirstOrDefault(x => x.Text == buttonText);
+                if (b != null) b.PerformClick();
+                return b != null;
+            };
+        }
+
+        // Types the path into a file dialog and confirms it
+        public static Func<Form, bool> FileName(string path)
+        {
+            return f =>
+            {
+                ComboBox name = All(f).OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => c.Top).FirstOrDefault();
+                if (name == null) return false;
+                name.Text = path;
+                return Click("Save")(f) || Click("Open")(f) || Click("OK")(f);
+            };
+        }
+
+        public static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control k in c.Controls)
+            {
+                yield return k;
+                foreach (Control x in All(k)) yield return x;
+            }
+        }
+
         // Runs the message loop until the condition holds or the time is up
         public static bool Pump(Func<bool> until, int ms = 5000)
         {
@@ -90,6 +142,8 @@ namespace Parametereditor.Tests
             Pump(() => Closed, 2000);
             Console.SetOut(SavedOut);
             ParaInterface.ShutDown();
+            Directory.SetCurrentDirectory(Path.GetTempPath());
+            Directory.Delete(DeviceDir, true);
         }
     }
 }
