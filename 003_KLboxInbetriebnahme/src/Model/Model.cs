@@ -75,6 +75,7 @@ namespace KLboxInbetriebnahme.Model
             ParaInterface = Interface;
             Device = dev;
             ParaCrawler = new ParameterCrawler(dev);
+            ParaInterface.DeviceLost += ParaInterface_DeviceLost;
 
             UpdateProcessDataTimer = new Timer(100);
             UpdateProcessDataTimer.Elapsed += UpdateProcessDataTimer_Elapsed;
@@ -83,6 +84,13 @@ namespace KLboxInbetriebnahme.Model
         }
 
         
+
+        // A lost device ends the timer loop, which reports it through OnDeviceConnectionLost
+        private void ParaInterface_DeviceLost(object sender, EventArgs e)
+        {
+            if (((DeviceEventArg)e).Device == Device)
+                Device = null;
+        }
 
         private void UpdateProcessDataTimer_Elapsed(object sender, ElapsedEventArgs e)
         {

@@ -221,7 +221,12 @@ namespace KLboxInbetriebnahme.ViewModel
             _viewStack.CollectionChanged -= new NotifyCollectionChangedEventHandler(_viewStack_CollectionChanged);
             _viewStack.CollectionChanged += new NotifyCollectionChangedEventHandler(_viewStack_CollectionChanged);
 
-			OnPropertyChanged("SelectedView");
+			// The selection and the home lists belong to the lost device's model. The empty name
+			// makes the buttons follow the new stack too.
+			_selectedParameter = null;
+			_homeLeftGroupsParameter = null;
+			_homeRightGroupsParameter = null;
+			OnPropertyChanged("");
 		}
         /// <summary>
         /// Any push or pop may change the top screen, so bindings re-read SelectedView after every
@@ -786,10 +791,9 @@ namespace KLboxInbetriebnahme.ViewModel
 									PopMenueStack();
 									PopMenueStack();
 
-									// The selection is cleared through the field, because the
-									// property setter ignores null. The four notifications then
-									// refresh the buttons for the list screen.
-									_selectedParameter = null;
+									// The selection is the group of the list again. The four
+									// notifications then refresh the buttons for the list
+									// screen.
 									OnPropertyChanged("SelectedParameter");
 									OnPropertyChanged("IsOkButtonVisible");
 									OnPropertyChanged("IsBackButtonVisible");
@@ -845,13 +849,12 @@ namespace KLboxInbetriebnahme.ViewModel
 							//speichern		
 							KLboxModel.WriteParameterToDevice(param);
 							// The value is written and stored before the pop, while the editor is
-							// still open. The pop then returns to the list, and the selection is
-							// cleared by hand.
+							// still open. The pop then returns to the list, whose group is the
+							// selection again.
 							StoreData();
 							PopMenueStack();
 
 
-							_selectedParameter = null;
 							OnPropertyChanged("SelectedParameter");
 							OnPropertyChanged("IsOkButtonVisible");
 							OnPropertyChanged("IsBackButtonVisible");
@@ -2233,11 +2236,12 @@ namespace KLboxInbetriebnahme.ViewModel
 								this.ViewStack.Push(parameterDatasetViewModel);
 							}
 
-                            // The time editor is seeded with the current time of day of the PC,
-                            // not with the device's value.
+                            // The working copy, which the time editor edits and OK writes, is
+                            // seeded with the current time of day of the PC, not with the device's
+                            // value.
                             if (SelectedParameter.GetType() == typeof(ParameterTime))
                             {
-								((ParameterTime)SelectedParameter).SelectedTime = DateTime.Now.TimeOfDay;
+								((ParameterTime)EditParameter).SelectedTime = DateTime.Now.TimeOfDay;
 
                                 ParameterTimeEditViewTypeViewModel parameterTimeEditViewModel = new ParameterTimeEditViewTypeViewModel();
                                 parameterTimeEditViewModel.Parameter = this.SelectedParameter;
@@ -2976,12 +2980,13 @@ namespace KLboxInbetriebnahme.ViewModel
                         // Queries Win32_SerialPort for a port whose PNP device id contains the id
                         // used in the first USB search. Its DeviceID, for example 'COM5', becomes
                         // the port string that ConnectDevice actions use. When several ports match
-                        // the last one wins, and a ManagementException leaves the string empty.
+                        // the last one wins, and a ManagementException or a runtime without WMI
+                        // leaves the string empty.
                         System.Management.ManagementScope connectionScope = new ManagementScope();
-                        SelectQuery serialQuery = new SelectQuery("SELECT * FROM Win32_SerialPort");
-                        ManagementObjectSearcher searcher = new ManagementObjectSearcher(connectionScope, serialQuery);
                         try
                         {
+                            SelectQuery serialQuery = new SelectQuery("SELECT * FROM Win32_SerialPort");
+                            ManagementObjectSearcher searcher = new ManagementObjectSearcher(connectionScope, serialQuery);
                             foreach (ManagementObject item in searcher.Get())
                             {
                                 string desc = item["Description"].ToString();
@@ -2998,6 +3003,9 @@ namespace KLboxInbetriebnahme.ViewModel
                             }
                         }
                         catch (ManagementException)
+                        {
+                        }
+                        catch (NotImplementedException)
                         {
                         }
                         

@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace KLboxInbetriebnahme
+{
+    /// <summary>
+    /// Starts the commissioning app with its main window.
+    /// </summary>
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace KLboxInbetriebnahme.ViewModel
+{
+    /// <summary>
+    /// The access code.
+    /// </summary>
+    public class ParameterCodeInputViewTypeViewModel : ViewTypeViewModelBase
+    {
+    }
+}

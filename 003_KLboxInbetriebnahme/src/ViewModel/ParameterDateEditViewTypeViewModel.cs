@@ -1,0 +1,9 @@
+namespace KLboxInbetriebnahme.ViewModel
+{
+    /// <summary>
+    /// The date of the device clock.
+    /// </summary>
+    public class ParameterDateEditViewTypeViewModel : ViewTypeViewModelBase
+    {
+    }
+}

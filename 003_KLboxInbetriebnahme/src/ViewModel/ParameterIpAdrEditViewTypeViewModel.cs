@@ -1,0 +1,9 @@
+namespace KLboxInbetriebnahme.ViewModel
+{
+    /// <summary>
+    /// An IP address.
+    /// </summary>
+    public class ParameterIpAdrEditViewTypeViewModel : ViewTypeViewModelBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace KLboxInbetriebnahme.ViewModel
+{
+    /// <summary>
+    /// The start address of the automatic search.
+    /// </summary>
+    public class ParameterKlBoxStartAddrEditViewTypeViewModel : ViewTypeViewModelBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace KLboxInbetriebnahme.ViewModel
+{
+    /// <summary>
+    /// A value that is only shown.
+    /// </summary>
+    public class ParameterShowViewTypeViewModel : ViewTypeViewModelBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace KLboxInbetriebnahme.ViewModel
+{
+    /// <summary>
+    /// The entries of a group.
+    /// </summary>
+    public class ParameterViewTypeViewModel : ViewTypeViewModelBase
+    {
+    }
+}

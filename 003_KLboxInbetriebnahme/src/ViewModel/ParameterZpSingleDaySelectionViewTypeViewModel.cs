@@ -1,0 +1,9 @@
+namespace KLboxInbetriebnahme.ViewModel
+{
+    /// <summary>
+    /// The day whose schedule is shown.
+    /// </summary>
+    public class ParameterZpSingleDaySelectionViewTypeViewModel : ViewTypeViewModelBase
+    {
+    }
+}
