@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using KLboxInbetriebnahme.Model;
+using KLboxInbetriebnahme.Steuerelemente.Picker;
 using KLboxInbetriebnahme.ViewModel;
 
 namespace KLboxInbetriebnahme
@@ -33,6 +34,23 @@ namespace KLboxInbetriebnahme
         private void Eingabe_TextChanged(object sender, TextChangedEventArgs e)
         {
             ((MainViewModel)DataContext).EditParameterCommand.Execute("HasOkButtonVisibilityChanged");
+        }
+
+        /// <summary>
+        /// The step buttons of the schedule's time editor; the button's Tag names the part and the
+        /// direction, e.g. "Minute+".
+        /// </summary>
+        private void Zeit_Click(object sender, RoutedEventArgs e)
+        {
+            ZeitprogrammEdit zp = ((MainViewModel)DataContext).SelectedZp;
+            string schritt = (string)((FrameworkElement)sender).Tag;
+            int[] zeit;
+            if (schritt.StartsWith("Stunde"))
+                zeit = MathUtil.ZpIncrementDecrementHours(zp.Stunde.ToString(), zp.Minute.ToString(), schritt.EndsWith("+"));
+            else
+                zeit = MathUtil.ZpIncrementDecrementMinutes(zp.Stunde.ToString(), zp.Minute.ToString(), schritt.EndsWith("+"));
+            zp.Stunde = zeit[0];
+            zp.Minute = zeit[1];
         }
     }
 }

@@ -13,7 +13,7 @@ namespace KLboxInbetriebnahme.Tests
     public class FactoryDatasetTests
     {
         // Prefix, year, week, part number 12345, random part, then the CRC of those 16 characters
-        const string Serial = "K240512345000000" + "2B68";
+        internal const string Serial = "K240512345000000" + "2B68";
 
         [Fact]
         public void KwlSerialAcceptsCorrectChecksumAndRefusesWrongOne()
@@ -98,14 +98,14 @@ namespace KLboxInbetriebnahme.Tests
             }
         }
 
-        static KwlDataset.ExportDataStructure Record(string partNumber, ushort id, uint value)
+        internal static KwlDataset.ExportDataStructure Record(string partNumber, ushort id, uint value)
         {
             KwlDataset.ExportDataStructure record = new KwlDataset.ExportDataStructure() { GeraeteName = "KL-Box 200", ArtikelnummerAlsTeilDerSeriennummer = partNumber };
             record.ParameterData.Add(new KwlDataset.ExportParameterData() { ParameterId = id, Werkseinstellungen = value });
             return record;
         }
 
-        static string CrcOf(string first16)
+        internal static string CrcOf(string first16)
         {
             byte[] data = Encoding.UTF8.GetBytes(first16);
             return MathCrc16.Calc(0, data, (uint)data.Length).ToString("X4");
@@ -113,7 +113,7 @@ namespace KLboxInbetriebnahme.Tests
 
         // The factory dataset file as KwlDataset reads it: AES, key = SHA-256 of the text in the code,
         // IV = the first 16 bytes of the key, over the XML of ExportDataset
-        static void WriteDatasetFile(string path, params KwlDataset.ExportDataStructure[] records)
+        internal static void WriteDatasetFile(string path, params KwlDataset.ExportDataStructure[] records)
         {
             KwlDataset.ExportDataset data = new KwlDataset.ExportDataset();
             data.Datensatz.AddRange(records);

@@ -492,6 +492,7 @@ namespace KLboxInbetriebnahme.Model
                                 newPara.FallbackValue = newPara.Name;
                                 newPara.EditText = newPara.Name + " anzeigen";
                                 newPara.IconPath = "../Bilder/anleitung.png";
+                                newPara.ExcludedFromProtocoll = true;
 
                                 newPara.EnabledDependency = new List<ParameterVisibilityDependency>();
                                 newPara.EnabledStyleDependency = new List<ParameterVisibilityDependency>();

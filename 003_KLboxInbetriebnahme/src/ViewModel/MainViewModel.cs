@@ -50,6 +50,8 @@ namespace KLboxInbetriebnahme.ViewModel
         private int _FactoryProgressMin;
         private int _FactoryProgressMax;
         private uint _FactoryProgressState;
+        private string _serialNumber;
+        private string _serialInputMessage;
         /// <summary>
         /// Public backing field of SubmitDoneVisibility. Writing the field directly skips the
         /// change notification, so bound views would not update; the property must be used.
@@ -201,6 +203,36 @@ namespace KLboxInbetriebnahme.ViewModel
             if ((uint)(int)actualProgress.State != this._FactoryProgressState)
             {
                 FactoryProgressState = (uint)(int)actualProgress.State;
+            }
+        }
+
+        /// <summary>
+        /// The serial number typed in on Home; SerialInputCommand 'Save' reports a refused one in
+        /// SerialInputMessage.
+        /// </summary>
+        public string SerialNumber
+        {
+            get
+            {
+                return _serialNumber;
+            }
+            set
+            {
+                _serialNumber = value;
+                OnPropertyChanged("SerialNumber");
+            }
+        }
+
+        public string SerialInputMessage
+        {
+            get
+            {
+                return _serialInputMessage;
+            }
+            set
+            {
+                _serialInputMessage = value;
+                OnPropertyChanged("SerialInputMessage");
             }
         }
 
@@ -390,9 +422,10 @@ namespace KLboxInbetriebnahme.ViewModel
 
         /// <summary>
         /// Derived from exact type matches on SelectedParameter, so a subclass that is not listed
-        /// gets no OK button. ParameterFloat and ParameterKlBoxAutoSuche ask EditParameter for
-        /// IsLocalOkButtonVisible by name. Every other listed type always shows OK, and so does any
-        /// selection while a message screen comes first on the stack.
+        /// gets no OK button. ParameterFloat asks EditParameter, ParameterKlBoxAutoSuche the selected
+        /// entry (whose InputValue its screens edit) for IsLocalOkButtonVisible by name. Every other
+        /// listed type always shows OK, and so does any selection while a message screen comes
+        /// first on the stack.
         /// </summary>
         public bool IsOkButtonVisible
         {
@@ -427,7 +460,7 @@ namespace KLboxInbetriebnahme.ViewModel
 										{
 												if (EditParameter != null)
 												{
-														object ret = ((ParameterKlBoxAutoSuche)this.EditParameter).GetProperty("IsLocalOkButtonVisible");
+														object ret = ((ParameterKlBoxAutoSuche)this.SelectedParameter).GetProperty("IsLocalOkButtonVisible");
 														if (ret != null)
 														{
 																if (ret.GetType() == typeof(bool))
@@ -3044,6 +3077,10 @@ namespace KLboxInbetriebnahme.ViewModel
                     ViewStack.Pop();
                     OnPropertyChanged("IsBackButtonVisible");
                     OnPropertyChanged("IsHomeButtonVisible");
+                    // The manuals folder adds its groups to the content before the model's timer
+                    // goes over the list.
+                    if (System.IO.Directory.Exists(Properties.Settings.Default.ManualsFolder))
+                        KLboxModel = Model.Model.AddDokumentationParameter(KLboxModel, Properties.Settings.Default.ManualsFolder);
                     KLboxModel.Initialize(paraInterface, deviceToConnect);
 				}
 
@@ -3079,11 +3116,39 @@ namespace KLboxInbetriebnahme.ViewModel
                 return serialInputCommand;
             }
         }
+        /// <summary>
+        /// 'Save' looks SerialNumber up in the factory dataset file. A wrong serial or one without
+        /// a dataset is reported in SerialInputMessage; the matching record is uploaded to the
+        /// connected device on a background task, whose steps FactorySettingsUploadProgressChange
+        /// shows.
+        /// </summary>
         private void InputSerialCMD(Object parameter)
         {
             string commandString = parameter.ToString();
 
             if(commandString.Equals("Save")){
+                KwlDataset dataset = new KwlDataset();
+                dataset.ReadDatasetFromFile(Properties.Settings.Default.FactoryDatasetFile);
+                string serial = SerialNumber;
+                switch (dataset.CheckSerialForKnownDataset(serial))
+                {
+                    case KwlDatasetError_e.ERROR_SERIAL:
+                        SerialInputMessage = "Seriennummer ungültig";
+                        break;
+                    case KwlDatasetError_e.ERROR_DATASET_NOT_FOUND:
+                        SerialInputMessage = "Kein Werksdatensatz zu dieser Seriennummer";
+                        break;
+                    default:
+                        SerialInputMessage = "";
+                        KwlDataset.ExportDataStructure record = dataset.GetDatasetFromSerial(serial);
+                        KLboxModel.OnFactoryDatasetUploadProgressChange = new EventHandler(this.FactorySettingsUploadProgressChange);
+                        Task.Factory.StartNew(() =>
+                        {
+                            if (!KLboxModel.UploadFactorySettings(record, serial))
+                                SerialInputMessage = "Werksdatensatz konnte nicht übertragen werden";
+                        });
+                        break;
+                }
             }
 
         }
