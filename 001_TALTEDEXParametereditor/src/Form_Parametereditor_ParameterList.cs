@@ -109,7 +109,7 @@ namespace TALTEDEX.Parametereditor
         public bool AcceptParameterDrop
         {
             get { return _AcceptParameterDrop; }
-            set { _AcceptParameterDrop = value; }
+            set { _AcceptParameterDrop = value; AllowDrop = value; }
         }
 
         public event EventHandler MouseDoubleClickParaID;

@@ -63,7 +63,6 @@ namespace TALTEDEX.Parametereditor
 			toolStripComboBoxSampleTime.Items.Add(new SampleTimeItem(1));
 			toolStripComboBoxSampleTime.Items.Add(new SampleTimeItem(5));
 			toolStripComboBoxSampleTime.Items.Add(new SampleTimeItem(10));
-			toolStripComboBoxSampleTime.Items.Add(new SampleTimeItem(1));
 			toolStripComboBoxSampleTime.Items.Add(new SampleTimeItem(15));
 			toolStripComboBoxSampleTime.Items.Add(new SampleTimeItem(30));
 			toolStripComboBoxSampleTime.Items.Add(new SampleTimeItem(60));
@@ -262,7 +261,7 @@ namespace TALTEDEX.Parametereditor
 			
 			if(HasRightYAxis)
 			{
-				pane.AddY2Axis("Value Right");
+				pane.Y2Axis.Title.Text = "Value Right";
 				pane.Y2Axis.IsVisible = true;
 			}
 			else

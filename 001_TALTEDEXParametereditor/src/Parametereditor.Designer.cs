@@ -115,6 +115,7 @@ namespace TALTEDEX.Parametereditor
             this.loadFromFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.writeToFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.writeToDeviceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.addGroupToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.newOfflineDeviceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator11 = new System.Windows.Forms.ToolStripSeparator();
             this.importParameterUserCommentsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -800,6 +801,7 @@ namespace TALTEDEX.Parametereditor
             this.toolStripMenuItemRenameTab.Name = "toolStripMenuItemRenameTab";
             this.toolStripMenuItemRenameTab.Size = new System.Drawing.Size(148, 22);
             this.toolStripMenuItemRenameTab.Text = "Change name";
+            this.toolStripMenuItemRenameTab.Click += new System.EventHandler(this.toolStripMenuItemRenameTab_Click);
             // 
             // toolStripSeparator9
             // 
@@ -811,15 +813,17 @@ namespace TALTEDEX.Parametereditor
             this.closeToolStripMenuItem.Name = "closeToolStripMenuItem";
             this.closeToolStripMenuItem.Size = new System.Drawing.Size(148, 22);
             this.closeToolStripMenuItem.Text = "Close";
+            this.closeToolStripMenuItem.Click += new System.EventHandler(this.closeToolStripMenuItem_Click);
             // 
             // contextMenuStripGroup
             // 
             this.contextMenuStripGroup.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.loadFromFileToolStripMenuItem,
             this.writeToFileToolStripMenuItem,
-            this.writeToDeviceToolStripMenuItem});
+            this.writeToDeviceToolStripMenuItem,
+            this.addGroupToolStripMenuItem});
             this.contextMenuStripGroup.Name = "contextMenuStripGroup";
-            this.contextMenuStripGroup.Size = new System.Drawing.Size(154, 70);
+            this.contextMenuStripGroup.Size = new System.Drawing.Size(154, 92);
             // 
             // loadFromFileToolStripMenuItem
             // 
@@ -833,6 +837,7 @@ namespace TALTEDEX.Parametereditor
             this.writeToFileToolStripMenuItem.Name = "writeToFileToolStripMenuItem";
             this.writeToFileToolStripMenuItem.Size = new System.Drawing.Size(153, 22);
             this.writeToFileToolStripMenuItem.Text = "Write to file";
+            this.writeToFileToolStripMenuItem.Click += new System.EventHandler(this.writeToFileToolStripMenuItem_Click);
             // 
             // writeToDeviceToolStripMenuItem
             // 
@@ -842,6 +847,13 @@ namespace TALTEDEX.Parametereditor
             this.writeToDeviceToolStripMenuItem.Name = "writeToDeviceToolStripMenuItem";
             this.writeToDeviceToolStripMenuItem.Size = new System.Drawing.Size(153, 22);
             this.writeToDeviceToolStripMenuItem.Text = "Write to device";
+            // 
+            // addGroupToolStripMenuItem
+            // 
+            this.addGroupToolStripMenuItem.Name = "addGroupToolStripMenuItem";
+            this.addGroupToolStripMenuItem.Size = new System.Drawing.Size(153, 22);
+            this.addGroupToolStripMenuItem.Text = "Add group";
+            this.addGroupToolStripMenuItem.Click += new System.EventHandler(this.addGroupToolStripMenuItem_Click);
             // 
             // newOfflineDeviceToolStripMenuItem
             // 
@@ -961,6 +973,7 @@ namespace TALTEDEX.Parametereditor
         private System.Windows.Forms.ToolStripMenuItem loadFromFileToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem writeToFileToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem writeToDeviceToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem addGroupToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem newOfflineDeviceToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator11;
         private System.Windows.Forms.ToolStripMenuItem saveCurrentDesktopToolStripMenuItem;

@@ -253,7 +253,8 @@ namespace TALTEDEX.Parametereditor
             ToolTipError.RemoveAll();
             ParameterListView v = (ParameterListView)c.Parent;
 
-            v.RemoveCustomControl();
+            // removed once the focus has moved on, else the focus is lost with the control
+            v.BeginInvoke(new MethodInvoker(delegate { if (c.Parent == v) v.RemoveCustomControl(); }));
         }
 
         void ParameterListView_CustomControl_KeyDown(object sender, KeyEventArgs e)
@@ -261,6 +262,7 @@ namespace TALTEDEX.Parametereditor
             Control c = (Control)sender;
             ParameterListView v = (ParameterListView)c.Parent;
 
+            if (e.KeyData == Keys.Escape) v.Focus();
             if (e.KeyData == Keys.Return)
             {
                 ParameterListView.ParameterListViewItemInfo t = (ParameterListView.ParameterListViewItemInfo)v.SubItemWithCustomControl.Tag;
@@ -312,7 +314,7 @@ namespace TALTEDEX.Parametereditor
 
                 minValueToolStripMenuItem.Text = "Min value (" + min + ")";
                 maxValueToolStripMenuItem.Text = "Max value (" + max + ")";
-                defaultValueToolStripMenuItem.Text = "Defalt value (" + def + ")";
+                defaultValueToolStripMenuItem.Text = "Default value (" + def + ")";
 
                 if (v.SelectedParameter.WriteProtected) this.setValueToolStripMenuItem.Enabled = false;
                 else this.setValueToolStripMenuItem.Enabled = true;
@@ -520,7 +522,7 @@ namespace TALTEDEX.Parametereditor
             TreeNodeInfo ni = (TreeNodeInfo)e.Node.Tag;
 
 
-            if (e.Node.Parent == null)
+            if (e.Node.Parent == null && e.Label != null)
             {
                 ni.Device.UserName = e.Label;
                 e.CancelEdit = true;
@@ -589,7 +591,7 @@ namespace TALTEDEX.Parametereditor
                     while (g !=null && g.ParentGroupID != 0)
                     {
                          g = GruppeAusListeSuchen(pi.Parameter.Device.Groups, g.ParentGroupID);
-                        if (g != null)
+                        if (g != null && GruppeAusListeSuchen(ni.Device.Groups, g.GroupID) == null)
                         {
                             Group ng = new Group(ni.Device, g.GroupID, g.Name);
                             ng.ParentGroupID = g.ParentGroupID;
@@ -627,7 +629,7 @@ namespace TALTEDEX.Parametereditor
         {
             if (e.Button == MouseButtons.Left)
             {
-                TreeNode tn = this.TreeViewMain.SelectedNode;
+                TreeNode tn = e.Node;
                 if (tn != null)
                 {
                     if (tn.Tag != null)
@@ -659,7 +661,7 @@ namespace TALTEDEX.Parametereditor
 
             if (e.Button == MouseButtons.Right)
             {
-                TreeNode tn = this.TreeViewMain.SelectedNode;
+                TreeNode tn = e.Node;
                 if (tn != null && tn.Tag != null)
                 {
                     TreeNodeInfo Info = (TreeNodeInfo)tn.Tag;
@@ -826,6 +828,18 @@ namespace TALTEDEX.Parametereditor
             }
         }
 
+
+        void writeToFileToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog d = new SaveFileDialog();
+            d.FileName = SelectedDevice.FileNameSuggestion + ".xml";
+
+            if (d.ShowDialog() == DialogResult.OK)
+            {
+                SelectedDevice.ReadAllParameterValues(true);
+                SelectedDevice.WriteToFile(d.FileName);
+            }
+        }
 
         DockParaListView AddGroupToListView(TreeNodeInfo ni)
         {
@@ -1094,10 +1108,11 @@ namespace TALTEDEX.Parametereditor
 
         void addGroupToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AddGroup d = new AddGroup();
+            AddGroup d = new AddGroup(SelectedDevice);
             if (d.ShowDialog() == DialogResult.OK)
             {
                 SelectedDevice.Groups.Add(d.Group);
+                ResetTreeView();
             }
         }
 
@@ -1328,7 +1343,58 @@ namespace TALTEDEX.Parametereditor
 
         void ToolStripButton_Print_Click(object sender, EventArgs e)
         {
+            if (SelectedDevice == null)
+            {
+                InfoBox.Show("Print", "No device has been selected", string.Empty, string.Empty, InfoBox.InfoBoxButtons.OK, InfoBox.InfoBoxIcons.NoSymbol);
+                return;
+            }
 
+            PrintDialog pd = new PrintDialog();
+
+            if (pd.ShowDialog() == DialogResult.OK)
+            {
+                Device dPrint = SelectedDevice;
+                dPrint.ReadAllParameterValues(true);
+
+                // one line per parameter and sub id: ID, name, value with unit
+                List<string[]> lines = new List<string[]>();
+                lines.Add(new string[] { dPrint.ToString(), string.Empty, string.Empty });
+                List<ushort> ids = new List<ushort>(dPrint.Parameters.Keys);
+                ids.Sort();
+                foreach (ushort id in ids)
+                {
+                    Parameter p = dPrint.Parameters[id];
+                    for (ushort i = 0; i < p.SubIDCount; i++)
+                        lines.Add(new string[] { id.ToString() + (p.SubIDCount > 1 ? " [" + i.ToString() + "]" : string.Empty), p.Name, p[i] });
+                }
+
+                int line = 0;
+                System.Drawing.Printing.PrintDocument doc = new System.Drawing.Printing.PrintDocument();
+                doc.DocumentName = dPrint.ToString();
+                doc.PrinterSettings = pd.PrinterSettings;
+                doc.PrintPage += delegate(object s, System.Drawing.Printing.PrintPageEventArgs pe)
+                {
+                    float y = pe.MarginBounds.Top;
+                    while (line < lines.Count && y + Font.GetHeight(pe.Graphics) < pe.MarginBounds.Bottom)
+                    {
+                        pe.Graphics.DrawString(lines[line][0], Font, Brushes.Black, pe.MarginBounds.Left, y);
+                        pe.Graphics.DrawString(lines[line][1], Font, Brushes.Black, pe.MarginBounds.Left + 80, y);
+                        pe.Graphics.DrawString(lines[line][2], Font, Brushes.Black, pe.MarginBounds.Left + 330, y);
+                        y += Font.GetHeight(pe.Graphics);
+                        line++;
+                    }
+                    pe.HasMorePages = line < lines.Count;
+                };
+
+                try
+                {
+                    doc.Print();
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("Failed to print: " + ex.Message);
+                }
+            }
         }
 
         void ToolStripButton_CopyFileToDevice_Click(object sender, EventArgs e)
@@ -1376,7 +1442,6 @@ namespace TALTEDEX.Parametereditor
 
                                 if (((int)fp.AccessModes & 170) != 0)
                                 {
-                                    written++;
                                     if (fp.Values == null)
                                     {
                                         continue;
@@ -1398,6 +1463,7 @@ namespace TALTEDEX.Parametereditor
                                         continue;
                                     }
 
+                                    written++;
                                     try
                                     {
                                         p.WriteToDevice(fp.Values);
@@ -1571,7 +1637,7 @@ namespace TALTEDEX.Parametereditor
                 DockParaView.Device = d;
 
                 DockParaView.Name = NewCustomViewName();
-                DockParaView.Name = DockParaView.Name + " on \"" + DockParaView.Device.UserName + "\"";
+                DockParaView.Name = DockParaView.Name + " on \"" + (d.UserName != "-" ? d.UserName : d.Name) + "\"";
                 DockParaView.TabText = DockParaView.Name;
                 DockParaView.Text = DockParaView.Name;
 
@@ -1591,6 +1657,32 @@ namespace TALTEDEX.Parametereditor
                 CustomViews[0].BringToFront();
             }
 
+        }
+
+        // The view whose tab the tab menu was opened on: the one shown in the document pane
+        DockContent TabMenuContent()
+        {
+            DockPane pane = DockPanelMain.ActiveDocumentPane;
+            return pane != null ? pane.ActiveContent as DockContent : null;
+        }
+
+        void closeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            DockContent v = TabMenuContent();
+            if (v != null) v.Close();
+        }
+
+        void toolStripMenuItemRenameTab_Click(object sender, EventArgs e)
+        {
+            DockContent v = TabMenuContent();
+            if (v == null) return;
+
+            RenameTab r = new RenameTab(v.TabText);
+            if (r.ShowDialog() == DialogResult.OK)
+            {
+                v.Text = r.TabName;
+                v.TabText = r.TabName;
+            }
         }
 
         void DockParaListView_FormClosed(object sender, FormClosedEventArgs e)
@@ -1711,7 +1803,7 @@ namespace TALTEDEX.Parametereditor
 
                 foreach (DockParaListView t in CustomViews)
                 {
-                    if(t.Text == newname)
+                    if(t.Text.StartsWith(newname + " "))
                     {
                         done = true;
                         break;
@@ -1901,11 +1993,13 @@ namespace TALTEDEX.Parametereditor
 
                         
                         AddParameter(p, subid);
+                        ov.AddParameterToGraph(p, subid);
 
                         ov.SelectParameter(p, subid, t[2] == "R" ? true : false);
 
                     }
                     ov.FormClosed += new FormClosedEventHandler(OscilloscopeView_FormClosed);
+                    ov.OscilloscopeSampleTimeChangedEvent += new EventHandler(view_OscilloscopeSampleTimeChangedEvent);
                     return ov;
                 }
 
@@ -2030,6 +2124,7 @@ namespace TALTEDEX.Parametereditor
                     f.comment.InDateiSpeichern();
                     ParameterUserComment.ReInitialize(f.comment);
                     this.SelectedDevice.ParameterUserComments = f.comment;
+                    foreach (DockParaListView v in ListViews) GruppenParameterAnzeigen(v.ListViewParameter, v.Group);
                 }
             }
         }
