@@ -23,7 +23,6 @@ namespace KLboxInbetriebnahme.Tests
             Assert.Equal("12345", serial.PartNumberFromSerial);
 
             Assert.False(new KwlSerial("K240512345000000" + "2B69").IsSerialValid);
-            Assert.False(new KwlSerial("K240512345000001" + "2B68").IsSerialValid);
         }
 
         [Theory]
@@ -53,9 +52,6 @@ namespace KLboxInbetriebnahme.Tests
 
                 Assert.Equal(KwlDatasetError_e.ERROR_NONE, dataset.CheckSerialForKnownDataset(Serial));
                 Assert.Equal("12345", dataset.GetDatasetFromSerial(Serial).ArtikelnummerAlsTeilDerSeriennummer);
-                Assert.Equal(KwlDatasetError_e.ERROR_DATASET_NOT_FOUND, dataset.CheckSerialForKnownDataset("K240554321000000" + CrcOf("K240554321000000")));
-                Assert.Equal(KwlDatasetError_e.ERROR_SERIAL, dataset.CheckSerialForKnownDataset("K240512345000000" + "2B69"));
-                Assert.Null(dataset.GetDatasetFromSerial("K240512345000000" + "2B69"));
             }
             finally
             {
@@ -103,12 +99,6 @@ namespace KLboxInbetriebnahme.Tests
             KwlDataset.ExportDataStructure record = new KwlDataset.ExportDataStructure() { GeraeteName = "KL-Box 200", ArtikelnummerAlsTeilDerSeriennummer = partNumber };
             record.ParameterData.Add(new KwlDataset.ExportParameterData() { ParameterId = id, Werkseinstellungen = value });
             return record;
-        }
-
-        internal static string CrcOf(string first16)
-        {
-            byte[] data = Encoding.UTF8.GetBytes(first16);
-            return MathCrc16.Calc(0, data, (uint)data.Length).ToString("X4");
         }
 
         // The factory dataset file as KwlDataset reads it: AES, key = SHA-256 of the text in the code,

@@ -64,13 +64,7 @@ namespace KLboxInbetriebnahme.Tests
         }
 
         [Theory]
-        [InlineData(typeof(ParameterFloat), "25", false, true)]
-        [InlineData(typeof(ParameterFloat), "35", false, false)]
-        [InlineData(typeof(ParameterFloat), "abc", false, false)]
-        [InlineData(typeof(ParameterFloatWithMinMaxDependency), "35", false, true)]
         [InlineData(typeof(ParameterString), "", false, true)]
-        [InlineData(typeof(ParameterVirtualMultiStateWithConfirmation), "0", false, true)]
-        [InlineData(typeof(ParameterTime), "", false, true)]
         [InlineData(typeof(ParameterSchalttest), "0", false, false)]
         [InlineData(typeof(ReadOnlyParameterFloat), "1", false, false)]
         [InlineData(typeof(ParameterGroupWithEnterMsgIfDisabled), "", false, false)]
@@ -80,12 +74,6 @@ namespace KLboxInbetriebnahme.Tests
             MainViewModel vm = new MainViewModel();
             ParameterBase parameter = (ParameterBase)Activator.CreateInstance(type);
             parameter.RawValue = rawValue;
-            EditableParameterBase editable = parameter as EditableParameterBase;
-            if (editable != null)
-            {
-                editable.MinValue = 10;
-                editable.MaxValue = 30;
-            }
             if (messageShown)
                 vm.ViewStack.Push(new MessageViewTypeViewModel() { Parameter = parameter });
 

@@ -29,6 +29,8 @@ namespace Parametereditor.Tests
             foreach (string f in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "devices")))
                 File.Copy(f, Path.Combine(DeviceDir, Path.GetFileName(f)));
             Environment.SetEnvironmentVariable("TALTEDEX_DEVICE_DIR", DeviceDir);
+            // Mono's file dialogs start in the desktop folder and refuse to close where it does not exist
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", DeviceDir);
             Directory.SetCurrentDirectory(DeviceDir);
 
             ParaInterface = new TALTEDEXParaInterface();
@@ -73,20 +75,30 @@ namespace Parametereditor.Tests
             Pump(() => false, 200);
         }
 
-        // Answers the modal dialogs that a handler opens: each is handed to act until act takes it
+        // Answers the modal dialogs that a handler opens: each is handed to act until act takes it.
+        // After 30 s the open dialogs are cancelled, so that a test waiting for a dialog fails instead of hanging.
         public static List<string> OnDialogs(params Func<Form, bool>[] acts)
         {
             List<string> seen = new List<string>();
             Queue<Func<Form, bool>> q = new Queue<Func<Form, bool>>(acts);
+            DateTime end = DateTime.Now.AddSeconds(30);
             Timer t = new Timer();
             t.Interval = 100;
             t.Tick += delegate
             {
                 Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal);
-                if (f == null || q.Count == 0) return;
-                seen.Add(f.Text + ": " + string.Join(" ", All(f).Where(c => c is Label).Select(c => c.Text)));
-                if (q.Peek()(f)) q.Dequeue();
-                if (q.Count == 0) t.Stop();
+                if (f == null && (q.Count == 0 || DateTime.Now > end)) t.Stop();
+                else if (f == null) return;
+                else if (DateTime.Now > end)
+                {
+                    seen.Add("timed out: " + f.Text);
+                    f.DialogResult = DialogResult.Cancel;
+                }
+                else if (q.Count > 0)
+                {
+                    seen.Add(f.Text + ": " + string.Join(" ", All(f).Where(c => c is Label).Select(c => c.Text)));
+                    if (q.Peek()(f)) q.Dequeue();
+                }
             };
             t.Start();
             return seen;
@@ -97,7 +109,8 @@ namespace Parametereditor.Tests
             return f =>
             {
                 Button b = All(f).OfType<Button>().FirstOrDefault(x => x.Text == buttonText);
-                if (b != null) b.PerformClick();
+                // posted, so that a dialog the click opens is answered too
+                if (b != null) f.BeginInvoke((MethodInvoker)b.PerformClick);
                 return b != null;
             };
         }
