@@ -87,8 +87,10 @@ namespace Parametereditor.Tests
             t.Tick += delegate
             {
                 Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal);
-                if (f == null && (q.Count == 0 || DateTime.Now > end)) t.Stop();
-                else if (f == null) return;
+                if (f == null)
+                {
+                    if (q.Count == 0 || DateTime.Now > end) t.Stop();
+                }
                 else if (DateTime.Now > end)
                 {
                     seen.Add("timed out: " + f.Text);
