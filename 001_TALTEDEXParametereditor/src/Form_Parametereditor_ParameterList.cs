@@ -188,7 +188,7 @@ namespace TALTEDEX.Parametereditor
         private void ParameterListView_MouseClick(object sender, MouseEventArgs e)
         {
             ListViewHitTestInfo item = HitTest(e.Location);
-            if (item.Item != null)
+            if (item.Item != null && item.SubItem != null)
             {
                 ParameterListViewItemInfo info = (ParameterListViewItemInfo)item.SubItem.Tag;
                 if (e.Button == MouseButtons.Right)
@@ -216,7 +216,7 @@ namespace TALTEDEX.Parametereditor
         {
             ListViewHitTestInfo item = HitTest(e.Location);
             
-            if (item.Item != null)
+            if (item.Item != null && item.SubItem != null)
             {
                 ParameterListViewItemInfo info = (ParameterListViewItemInfo)item.SubItem.Tag;
 
@@ -464,7 +464,7 @@ namespace TALTEDEX.Parametereditor
             if (PixelsDataType < ColumnPropDataType.MinimumPixels) PixelsDataType = ColumnPropDataType.MinimumPixels;
             if (PixelsUserComment < ColumnPropUserComment.MinimumPixels) PixelsUserComment = ColumnPropUserComment.MinimumPixels;
 
-            if (_ShowParaID) Columns[idSubItem++].Width = Convert.ToInt32(PixelsParaID);
+            Columns[idSubItem++].Width = _ShowParaID ? Convert.ToInt32(PixelsParaID) : 0;
             if (_ShowName) Columns[idSubItem++].Width = Convert.ToInt32(PixelsName);
             if (_ShowValue) Columns[idSubItem++].Width = Convert.ToInt32(PixelsValue);
             if (_ShowDescription) Columns[idSubItem++].Width = Convert.ToInt32(PixelsDescription);

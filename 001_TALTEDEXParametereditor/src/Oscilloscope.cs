@@ -462,7 +462,7 @@ namespace TALTEDEX.Parametereditor
 		
 		void WriteCsvDataToStream(TextWriter writer)
 		{
-			SortedDictionary<string, List<double>> dt_dictionary = new SortedDictionary<string, List<double>>();
+			SortedDictionary<DateTime, List<double>> dt_dictionary = new SortedDictionary<DateTime, List<double>>();
 			
 			int ColumnCount = this.Graph.GraphPane.CurveList.Count;
 			int column_counter = 0;
@@ -483,14 +483,14 @@ namespace TALTEDEX.Parametereditor
 					List<double> row_data;
 					
 					ZedGraph.XDate xd = new ZedGraph.XDate(x);
-					string xd_string = xd.DateTime.ToShortDateString() + ";" + xd.DateTime.ToLongTimeString();
+					DateTime xd_time = xd.DateTime.AddTicks(-(xd.DateTime.Ticks % TimeSpan.TicksPerSecond));
 					
-					if(!dt_dictionary.TryGetValue(xd_string, out row_data))
+					if(!dt_dictionary.TryGetValue(xd_time, out row_data))
 					{
 						//if not Datetime is not found add DateTime to Dictionary and
 						// add a List with ColumnCours items, for the ParameterValues
 						row_data = new List<double>();
-						dt_dictionary[xd_string] = row_data;
+						dt_dictionary[xd_time] = row_data;
 						
 						for(int j=0; j<ColumnCount; j++)
 							row_data.Add(0);
@@ -507,9 +507,9 @@ namespace TALTEDEX.Parametereditor
 			// write header
 			writer.WriteLine(Header);
 			
-			foreach(string key in dt_dictionary.Keys)
+			foreach(DateTime key in dt_dictionary.Keys)
 			{
-				writer.Write(key + ";");
+				writer.Write(key.ToShortDateString() + ";" + key.ToLongTimeString() + ";");
 				List<double> row_data = dt_dictionary[key];
 				foreach(double value in row_data)
 					writer.Write(value.ToString() + ";");
@@ -766,6 +766,20 @@ namespace TALTEDEX.Parametereditor
 		}
 		
 		delegate void InvokeWriteLineDelegate(object sender, EventArgs args);
+		
+		private string Line = String.Empty;
+		
+		// Write(string), WriteLine() and the other overloads end here: a line is shown when it is complete
+		public override void Write(char value)
+		{
+			if (value == '\n')
+			{
+				WriteLine(Line);
+				Line = String.Empty;
+			}
+			else if (value != '\r')
+				Line += value;
+		}
 		
 		public override void WriteLine(string value)
 		{

@@ -162,9 +162,9 @@ namespace TALTEDEX.Parametereditor
         void InitialParameterLoadTimer_Tick(object sender, EventArgs e)
         {
             InitialParameterLoadTimer.Stop();
-            try
+            foreach (Device d in ParaInterface.Devices)
             {
-                foreach (Device d in ParaInterface.Devices)
+                try
                 {
                     if (Properties.Settings.Default.LoadAllParameterOnStartup)
                     {
@@ -173,8 +173,8 @@ namespace TALTEDEX.Parametereditor
                     }
                     DeviceGruppenAnzeigen(d);
                 }
+                catch { Console.WriteLine("Failed to load {0}", d); };
             }
-            catch { };
         }
 
         void InitListViewParameter(ParameterListView v)
@@ -211,6 +211,7 @@ namespace TALTEDEX.Parametereditor
             ParaInterface.ParameterReadDone -= new EventHandler(this.ParaInterface_ParameterGelesen);
             ParaInterface.DeviceFound -= new EventHandler(ParaInterface_DeviceFound);
             ParaInterface.DeviceLost -= new EventHandler(ParaInterface_DeviceLost);
+            LoadTick.Stop();
             if (this.LoadValuesBackgroundWorker.WorkerSupportsCancellation) this.LoadValuesBackgroundWorker.CancelAsync();
             ParameterList.Clear();
         }
@@ -472,6 +473,12 @@ namespace TALTEDEX.Parametereditor
         private delegate void EventHandlerInvokeDelegate(object sender, EventArgs arg);
         void ParaInterface_DeviceFound(object sender, EventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new EventHandlerInvokeDelegate(ParaInterface_DeviceFound), new object[] { sender, e });
+                return;
+            }
+
             DeviceEventArg de = (DeviceEventArg)e;
             Console.WriteLine("New Device found");
 
@@ -1654,7 +1661,7 @@ namespace TALTEDEX.Parametereditor
 
                 CustomViews.Add(DockParaView);
 
-                CustomViews[0].BringToFront();
+                DockParaView.BringToFront();
             }
 
         }

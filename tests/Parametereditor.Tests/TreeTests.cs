@@ -56,5 +56,27 @@ namespace Parametereditor.Tests
                 Assert.Equal("DemoController (Hall 2)", h.Tree.Nodes[0].Text);
             }
         }
+
+        [Fact]
+        public void DeviceFoundOnTheInterfaceThreadIsShownInTheTree()
+        {
+            using (EditorHarness h = new EditorHarness())
+            {
+                // as .NET checks it under a debugger: controls are touched on their own thread only
+                Control.CheckForIllegalCrossThreadCalls = true;
+                try
+                {
+                    System.Exception error = null;
+                    System.Threading.Thread t = new System.Threading.Thread(() => { try { FileActions.SecondDevice(h); } catch (System.Exception ex) { error = ex; } });
+                    t.Start();
+                    Assert.True(EditorHarness.Pump(() => !t.IsAlive && h.FindNode(h.Tree.Nodes, "Second controller") != null));
+                    Assert.Null(error);
+                }
+                finally
+                {
+                    Control.CheckForIllegalCrossThreadCalls = false;
+                }
+            }
+        }
     }
 }
