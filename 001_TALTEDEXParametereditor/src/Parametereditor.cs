@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.IO;
@@ -320,7 +321,7 @@ namespace TALTEDEX.Parametereditor
                 if (v.SelectedParameter.WriteProtected) this.setValueToolStripMenuItem.Enabled = false;
                 else this.setValueToolStripMenuItem.Enabled = true;
 
-                if (v.SelectedParameter.DataType == Parameter.DataTypes.STR) ScopeStripMenuItem.Enabled = false;
+                if (v.SelectedParameter.DataType == Parameter.DataTypes.STR || v.SelectedParameter.DataType == Parameter.DataTypes.STRING) ScopeStripMenuItem.Enabled = false;
                 else ScopeStripMenuItem.Enabled = true;
 
                 SelectedParameter = v.SelectedParameter;
@@ -336,7 +337,7 @@ namespace TALTEDEX.Parametereditor
             
             
 
-            ParameterListView.ParameterListViewItemInfo p = (ParameterListView.ParameterListViewItemInfo)ce.Item.SubItems[2].Tag;
+            ParameterListView.ParameterListViewItemInfo p = ce.Info;
 
             ParameterListView v = (ParameterListView)sender;
 
@@ -1533,7 +1534,7 @@ namespace TALTEDEX.Parametereditor
             Properties.Settings.Default.Save();
 
             foreach (DockParaListView v in ListViews) GruppenParameterAnzeigen(v.ListViewParameter, v.Group);
-            foreach (DockParaListView v in CustomViews) GruppenParameterAnzeigen(v.ListViewParameter, v.Group);
+            foreach (DockParaListView v in CustomViews) v.ListViewParameter.ParameterListeAnzeigen(v.ListViewParameter.Items.Cast<ListViewItem>().Select(i => ((ParameterListView.ParameterListViewItemInfo)i.Tag).Parameter).Distinct().ToArray());
         }
 
         void scanDeviceForParametersToolStripMenuItem_Click(object sender, EventArgs e)

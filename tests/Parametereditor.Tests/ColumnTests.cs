@@ -64,5 +64,29 @@ namespace Parametereditor.Tests
                 Settings.Save();
             }
         }
+
+        [Fact]
+        public void ColumnChoicesRebuildTheRowsOfCustomViews()
+        {
+            try
+            {
+                using (EditorHarness h = new EditorHarness())
+                {
+                    ParameterListView fan = ListActions.Open(h, "Fan");
+                    FileActions.Item(h, "customViewToolStripMenuItem").PerformClick();
+                    ParameterListView custom = h.Field<System.Collections.Generic.List<TALTEDEX.Parametereditor.Forms.DockParaListView>>("CustomViews").Single().ListViewParameter;
+                    EditorHarness.Raise(custom, "OnDragDrop", new DragEventArgs(new DataObject(ListActions.Rows(fan, 121)[0]), 0, 0, 0, DragDropEffects.All, DragDropEffects.Copy));
+
+                    h.Field<ToolStripMenuItem>("view_descriptionToolStripMenuItem").PerformClick();
+                    Assert.Equal(Columns(fan), Columns(custom));
+                    Assert.Equal("U16", custom.Items[0].SubItems[Columns(custom).ToList().IndexOf("Data type")].Text);
+                }
+            }
+            finally
+            {
+                Settings["ViewDescription"] = true;
+                Settings.Save();
+            }
+        }
     }
 }

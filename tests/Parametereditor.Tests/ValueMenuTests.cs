@@ -43,6 +43,11 @@ namespace Parametereditor.Tests
                 ListActions.ClickCell(d, 10, Info.SubItemInfo.Value, MouseButtons.Right, 1);
                 Assert.False(SetValue(h).Enabled);
                 h.Field<ContextMenuStrip>("contextMenuStripPara").Close();
+
+                // text values are not graphed
+                ListActions.ClickCell(d, 94, Info.SubItemInfo.Value, MouseButtons.Right, 1);
+                Assert.False(h.Field<ToolStripMenuItem>("ScopeStripMenuItem").Enabled);
+                h.Field<ContextMenuStrip>("contextMenuStripPara").Close();
             }
         }
     }
