@@ -1,6 +1,9 @@
+using System.IO;
 using System.Linq;
+using KLboxInbetriebnahme.Generic;
 using KLboxInbetriebnahme.Model;
 using KLboxInbetriebnahme.ViewModel;
+using TALTEDEX.Interface;
 using Xunit;
 
 namespace KLboxInbetriebnahme.Tests
@@ -86,6 +89,25 @@ namespace KLboxInbetriebnahme.Tests
                 Assert.Equal(new[] { "0", "11259375" }, new[] { app.Value(987, 0), app.Value(987, 1) });
                 Assert.IsType<ParameterViewTypeViewModel>(app.Vm.SelectedView);
                 AppHarness.WaitFor(() => !geraet.IsElementVisible && !status.IsElementVisible);
+            }
+        }
+
+        // A box that answers the first slot's measurement types with no text: the status reads
+        // them as no measurement
+        [Fact]
+        public void StatusReadsTypesWithoutTextAsNoMeasurement()
+        {
+            using (BoxHarness h = new BoxHarness())
+            {
+                string file = Path.Combine(h.TempDir, "KLbox.xml");
+                File.WriteAllText(file, File.ReadAllText(file).Replace("<Sub ID=\"0\" Value=\"32\" />", "<Sub ID=\"0\" Value=\"\" />"));
+                Device dev = h.Connect();
+                ReadOnlyParameterEnOceanDeviceStatus status = new ReadOnlyParameterEnOceanDeviceStatus() { Identifier = "ActEnOceanDev1", SubId = 0 };
+
+                status.ReadFromDevice(dev, new ParameterCrawler(dev));
+
+                Assert.Equal("Kein Messwert", status.Measurement1String);
+                Assert.Equal("Kein Messwert", status.Measurement2String);
             }
         }
     }

@@ -566,9 +566,9 @@ namespace KLboxInbetriebnahme.Model
                 string types = dev.Parameters[(ushort)995].RawValue(SubId, false);
 
                 byte valType=0;
-                // Convert.ToByte reads the type text as base 16, the same text ReadFromDevice
-                // parses with HexNumber.
-                valType = Convert.ToByte(types,16);
+                // The type text is parsed as hex as in ReadFromDevice; unparseable text leaves
+                // valType at 0, so the result is just "Typ:".
+                byte.TryParse(types,System.Globalization.NumberStyles.HexNumber,null, out valType);
 
                 // Example: type text "32" gives byte 0x32, so measurementType1 is 2 and
                 // measurementType2 is 3. This is the same split that ReadFromDevice uses for
