@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using KLboxInbetriebnahme.Generic;
 using KLboxInbetriebnahme.Model;
@@ -93,6 +94,23 @@ namespace KLboxInbetriebnahme.Tests
                 Assert.Equal("18", temperature.RawValue);
                 Assert.False(temperature.CanDecrement());
                 Assert.True(temperature.CanIncrement());
+            }
+        }
+
+        // Before the first read of the box the error entry holds no number pair: it is read as
+        // error 0 with sub-number 0
+        [Fact]
+        public void ErrorWithoutNumbersReadsAsErrorZero()
+        {
+            using (new BoxHarness())
+            {
+                ReadOnlyParameterError fehler = Model.Model.ReadFromDir("BoxContent").CompleteParameterList.OfType<ReadOnlyParameterError>().Single();
+
+                foreach (string raw in new[] { null, "", "0" })
+                {
+                    fehler.RawValue = raw;
+                    Assert.Equal("kein Fehler", fehler.Name);
+                }
             }
         }
     }

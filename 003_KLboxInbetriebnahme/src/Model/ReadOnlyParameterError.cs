@@ -72,7 +72,7 @@ namespace KLboxInbetriebnahme.Model
             get
             {
                 string errorTranslation =  "";
-                string[] ss = RawValue.Split('|');
+                string[] ss = (RawValue ?? "").Split('|');
 
                 if (ss != null)
                 {
@@ -81,9 +81,9 @@ namespace KLboxInbetriebnahme.Model
                     ushort number;
                     ushort.TryParse(ss[0],out number);
                     ushort desc;
-                    ushort.TryParse(ss[1],out desc);
+                    ushort.TryParse(ss.Length > 1 ? ss[1] : null,out desc);
                     uint dt;
-                    uint.TryParse(ss[2],out dt);
+                    uint.TryParse(ss.Length > 2 ? ss[2] : null,out dt);
                     
                     // ErrorId and ErrorSubId are bytes, so a number or sub-number above 255 read
                     // from the device never matches and ends in UnknownErrorString. The first
