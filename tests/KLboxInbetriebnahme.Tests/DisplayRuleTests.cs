@@ -113,5 +113,22 @@ namespace KLboxInbetriebnahme.Tests
                 }
             }
         }
+
+        // A list that follows the changes of its entries lets go of them when it is cleared
+        [Fact]
+        public void ClearedEntriesNoLongerChangeTheList()
+        {
+            FullObservableCollection<ParameterBase> list = new FullObservableCollection<ParameterBase>();
+            ParameterFloat entry = new ParameterFloat();
+            list.Add(entry);
+            int changes = 0;
+            list.CollectionChanged += delegate { changes++; };
+
+            entry.RawValue = "1";
+            Assert.Equal(2, changes);
+            list.Clear();
+            entry.RawValue = "2";
+            Assert.Equal(3, changes);
+        }
     }
 }

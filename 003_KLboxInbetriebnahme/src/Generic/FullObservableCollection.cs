@@ -40,6 +40,16 @@ namespace KLboxInbetriebnahme.Generic
             }
         }
 
+        // Clear raises a Reset without OldItems, so its items are unhooked here first.
+        protected override void ClearItems()
+        {
+            foreach(T o in this)
+            {
+                o.PropertyChanged -= ItemPropertyChanged;
+            }
+            base.ClearItems();
+        }
+
         private void ItemPropertyChanged(object sender,PropertyChangedEventArgs e)
         {
            // Old and new item are the same object. IndexOf finds the first occurrence, so an item
