@@ -225,10 +225,7 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
         // +-------------------------------------+
         public IpPicker()
         {
-            SelectedIp.IpAdr1 = 192;
-            SelectedIp.IpAdr2 = 168;
-            SelectedIp.IpAdr3 = 1;
-            SelectedIp.IpAdr4 = 100;
+            SelectedIp = new KwlIpAdr(192, 168, 1, 100);
         }
 
         static IpPicker()
