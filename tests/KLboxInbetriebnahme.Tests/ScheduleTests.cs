@@ -1,5 +1,6 @@
 using System.Linq;
 using KLboxInbetriebnahme.Model;
+using KLboxInbetriebnahme.Steuerelemente.Picker;
 using KLboxInbetriebnahme.ViewModel;
 using Xunit;
 
@@ -139,6 +140,16 @@ namespace KLboxInbetriebnahme.Tests
             ParameterScheduleEdit plot = new ParameterScheduleEdit();
             plot.CreateGraphDataFromSchedule(zp.Tag);
             Assert.Equal(new[] { 22.0, 24 }, plot.GraphData.Select(p => (double)p.IndependentValue));
+        }
+
+        // A typed minute that is no quarter stays on the clock when the time editor steps it; a
+        // stepped number stays within its range
+        [Fact]
+        public void StepsStayOnTheClockAndWithinTheRange()
+        {
+            Assert.Equal(new[] { 10, 0 }, MathUtil.ZpIncrementDecrementMinutes("10", "10", false));
+            Assert.Equal(new[] { 10, 59 }, MathUtil.ZpIncrementDecrementMinutes("10", "50", true));
+            Assert.Equal(5, MathUtil.IncrementDecrementNumber("5", 5, 10, false));
         }
 
         // Types the time into the time editor and confirms it

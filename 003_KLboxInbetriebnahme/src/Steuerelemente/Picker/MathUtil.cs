@@ -12,8 +12,8 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
     public static class MathUtil
     {
         /// <summary>
-        /// This parses and clamps num, then adds 1 capped at maxVal or subtracts 1 floored at 0.
-        /// With a range of 0..10, 9 up gives 10, 10 up stays 10, and 0 down stays 0.
+        /// This parses and clamps num, then adds 1 capped at maxVal or subtracts 1 floored at
+        /// minValue. With a range of 0..10, 9 up gives 10, 10 up stays 10, and 0 down stays 0.
         /// </summary>
         public static int IncrementDecrementNumber(string num, int minValue, int maxVal, bool increment)
         {
@@ -21,7 +21,7 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
             if (increment)
                 correctNum = (Math.Min(correctNum + 1, maxVal));
             else
-                correctNum = (Math.Max(correctNum - 1, 0));
+                correctNum = (Math.Max(correctNum - 1, minValue));
             return correctNum;
         }
 
@@ -73,7 +73,8 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
         /// <summary>
         /// This steps the minutes by 15 and never changes the hour. Going up, 10:00 becomes 10:15,
         /// 10:45 becomes 10:00, 23:45 becomes 23:59, and 59 goes to 0. Going down, 59 goes to 45, 0
-        /// goes to 45 (or to 59 at hour 23), and 10:30 becomes 10:15.
+        /// goes to 45 (or to 59 at hour 23), and 10:30 becomes 10:15. Other minutes step by 15 but
+        /// stay within 0 to 59, so 10:50 up becomes 10:59 and 10:10 down becomes 10:00.
         /// </summary>
         public static int[] ZpIncrementDecrementMinutes(string numHour, string numMin, bool increment)
         {
@@ -94,7 +95,7 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
                             newClock[1] = 0;
                         break;
                     default:
-                        newClock[1] += 15;
+                        newClock[1] = Math.Min(newClock[1] + 15, 59);
                         break;
                 }
             }
@@ -112,7 +113,7 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
                         newClock[1] = 45;
                         break;
                     default:
-                        newClock[1] -= 15;
+                        newClock[1] = Math.Max(newClock[1] - 15, 0);
                         break;
                 }
             }
