@@ -233,13 +233,21 @@ namespace KLboxInbetriebnahme.Generic
             //If a parameter memory does not reflect the device memory, update parameter memory
             if(CrawlerParaList !=null)
             {
-                // Any failure, including a change to the list while it is enumerated, ends this
-                // pass early and is swallowed. Parameters not yet reached keep their older values
-                // until the next call.
+                // A failed read skips only that parameter, which keeps its older value until the
+                // next call. A change to the list while it is enumerated still ends this pass
+                // early and is swallowed.
                 try
                 {
                     foreach (Parameter p in CrawlerParaList)
-                        p.ReadFromDevice();
+                    {
+                        try
+                        {
+                            p.ReadFromDevice();
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
                 }
                 catch (Exception)
                 {                    

@@ -103,13 +103,17 @@ namespace KLboxInbetriebnahme.Model
                         HespParaCrawler.ParameterCrawlerDoWork();
                     foreach (var elem in CompleteParameterList)
                     {
-                        if (elem.DeviceParameterAccessType == 1)
+                        try
                         {
-                            if (HespDevice != null)
-                                elem.ReadFromDevice(HespDevice, HespParaCrawler);
+                            if (elem.DeviceParameterAccessType == 1)
+                            {
+                                if (HespDevice != null)
+                                    elem.ReadFromDevice(HespDevice, HespParaCrawler);
+                            }
+                            else if (elem.DeviceParameterAccessType == 0)
+                                elem.ReadFromDevice(Device, ParaCrawler);
                         }
-                        else if (elem.DeviceParameterAccessType == 0)
-                            elem.ReadFromDevice(Device, ParaCrawler);
+                        catch (Exception) { }
 
                         object isOkButtonVisible = elem.GetProperty("IsOkButtonVisible");
                         if (isOkButtonVisible != null)
