@@ -422,9 +422,9 @@ namespace KLboxInbetriebnahme.Model
                 FileList.AddRange(Directory.GetFiles(BasePath, "*.xml"));
             }
             catch (Exception) { }
-            try
+            foreach (var entry in FileList)
             {
-                foreach (var entry in FileList)
+                try
                 {
                     using (FileStream fs = new FileStream(entry, FileMode.Open, FileAccess.Read))
                     {
@@ -437,8 +437,8 @@ namespace KLboxInbetriebnahme.Model
                         }
                     }
                 }
+                catch (Exception) { }
             }
-            catch (Exception) { }
             return outPut;
         }
 
