@@ -486,7 +486,7 @@ namespace KLboxInbetriebnahme.Model
                                 FileInfo file = new FileInfo(FileList2[i]);
                                 if(file.Attributes.HasFlag(FileAttributes.Hidden))
                                     continue;
-                                if (file.Extension != ".pdf")
+                                if (!file.Extension.Equals(".pdf", StringComparison.OrdinalIgnoreCase))
                                     continue;
                                 ParameterVirtualMultiState newPara = new ParameterVirtualMultiState();
                                 newPara.GroupId = groupId;
