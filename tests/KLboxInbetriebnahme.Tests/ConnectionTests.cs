@@ -64,5 +64,25 @@ namespace KLboxInbetriebnahme.Tests
                 Assert.Same(app.Entry("Lüftung"), app.Vm.HomeLeftGroupsParameter.Single(p => p.Name == "Lüftung"));
             }
         }
+
+        // The window reads the home lists before a device is connected
+        [Fact]
+        public void ConnectShowsTheGroupsOfTheModelItLoads()
+        {
+            using (AppHarness app = new AppHarness())
+            {
+                Assert.Empty(app.Vm.HomeLeftGroupsParameter);
+                Assert.Empty(app.Vm.RootGroupsParameter);
+
+                app.Connect();
+                Assert.Contains("Lüftung", app.Vm.HomeLeftGroupsParameter.Select(p => p.Name));
+                Assert.Same(app.Entry("KL-Box"), app.Vm.RootGroupsParameter.Single());
+
+                app.Device.Disconnect();
+                AppHarness.WaitFor(() => app.Vm.SelectedView is ConnectionViewTypeViewModel);
+                app.Connect();
+                Assert.Same(app.Entry("KL-Box"), app.Vm.RootGroupsParameter.Single());
+            }
+        }
     }
 }

@@ -607,7 +607,7 @@ namespace KLboxInbetriebnahme.ViewModel
         public BindingList<ParameterBase> RootGroupsParameter
         {
             // Entries with GroupId 0 form the root level. Unlike the child lists, this one is not
-            // filtered by visibility and no navigation path resets it.
+            // filtered by visibility and no navigation path resets it; Connect does.
             get
             {
                 if (_rootGroupsParameter == null)
@@ -634,7 +634,7 @@ namespace KLboxInbetriebnahme.ViewModel
                     _homeLeftGroupsParameter = new BindingList<ParameterBase>();
                     // The left home panel takes entries whose BaseGroupId is 1, the right panel
                     // those with 2. Both are built once on first read and kept until their setter
-                    // is used.
+                    // is used or the device is connected or lost.
                     foreach (ParameterBase param in KLboxModel.CompleteParameterList.Where(x => x.BaseGroupId == 1))
                         _homeLeftGroupsParameter.Add(param);
                 }
@@ -3082,6 +3082,10 @@ namespace KLboxInbetriebnahme.ViewModel
                     if (System.IO.Directory.Exists(Properties.Settings.Default.ManualsFolder))
                         KLboxModel = Model.Model.AddDokumentationParameter(KLboxModel, Properties.Settings.Default.ManualsFolder);
                     KLboxModel.Initialize(paraInterface, deviceToConnect);
+                    // The cached root and home lists were built from the model before.
+                    _rootGroupsParameter = null;
+                    _homeLeftGroupsParameter = null;
+                    _homeRightGroupsParameter = null;
 				}
 
 				// An empty property name tells WPF bindings that all properties changed, so every
