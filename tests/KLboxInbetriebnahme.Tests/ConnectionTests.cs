@@ -84,5 +84,25 @@ namespace KLboxInbetriebnahme.Tests
                 Assert.Same(app.Entry("KL-Box"), app.Vm.RootGroupsParameter.Single());
             }
         }
+
+        // The group open when the device was lost does not run its leave actions on the next one
+        [Fact]
+        public void LostDeviceLeavesTheGroupThatWasOpenBehind()
+        {
+            using (AppHarness app = new AppHarness())
+            {
+                app.Connect();
+                app.Open("EnOcean");
+                app.Device.Disconnect();
+                AppHarness.WaitFor(() => app.Vm.SelectedView is ConnectionViewTypeViewModel);
+
+                app.Connect();
+                app.Write(981, "1");
+                app.Open("Lüftung");
+                app.Home();
+                Assert.IsType<HomeViewTypeViewModel>(app.Vm.SelectedView);
+                Assert.Equal("1", app.Value(981));
+            }
+        }
     }
 }

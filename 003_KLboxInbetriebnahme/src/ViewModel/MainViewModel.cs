@@ -253,9 +253,10 @@ namespace KLboxInbetriebnahme.ViewModel
             _viewStack.CollectionChanged -= new NotifyCollectionChangedEventHandler(_viewStack_CollectionChanged);
             _viewStack.CollectionChanged += new NotifyCollectionChangedEventHandler(_viewStack_CollectionChanged);
 
-			// The selection and the home lists belong to the lost device's model. The empty name
-			// makes the buttons follow the new stack too.
+			// The selection, the pending group and the home lists belong to the lost device's
+			// model. The empty name makes the buttons follow the new stack too.
 			_selectedParameter = null;
+			_parameterToExitFirst = null;
 			_homeLeftGroupsParameter = null;
 			_homeRightGroupsParameter = null;
 			OnPropertyChanged("");
