@@ -3031,7 +3031,7 @@ namespace KLboxInbetriebnahme.ViewModel
                                 // PNP device id.
                                 if (pnpDeviceId.Contains("VID_24A8") || pnpDeviceId.Contains("VEN_24A8"))
                                 {
-                                    USBDeviceInfo usbDevice = new USBDeviceInfo(deviceId, desc, pnpDeviceId);
+                                    USBDeviceInfo usbDevice = new USBDeviceInfo(deviceId, pnpDeviceId, desc);
                                     folder = deviceId;
                                 }
                             }
