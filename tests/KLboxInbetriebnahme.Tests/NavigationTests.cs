@@ -34,6 +34,10 @@ namespace KLboxInbetriebnahme.Tests
                 Assert.Single(app.Vm.ViewStack);
                 Assert.Null(app.Vm.SelectedParameter);
                 Assert.False(app.Vm.IsBackButtonVisible || app.Vm.IsHomeButtonVisible);
+
+                // Home with nothing selected stays on the home screen
+                app.Home();
+                Assert.IsType<HomeViewTypeViewModel>(app.Vm.SelectedView);
             }
         }
 

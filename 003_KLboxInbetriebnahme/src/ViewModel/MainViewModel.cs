@@ -2693,7 +2693,7 @@ namespace KLboxInbetriebnahme.ViewModel
                     // OK on that message completes the way home.
                     if (commandString.Equals("Home"))
                     {
-                        if (SelectedParameter.GetType() == typeof(ParameterScheduleEdit))
+                        if (SelectedParameter != null && SelectedParameter.GetType() == typeof(ParameterScheduleEdit))
                             ((ParameterScheduleEdit)SelectedParameter).ClearSelection();
                         // The leave actions come from ParameterToExitFirst for normal and failure
                         // groups, so they run even while a deeper entry is selected.
