@@ -294,6 +294,13 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
             // that stays; the merged text is then parsed and clamped into SelectedIp1, and focus
             // may move on to the second part. For example, focusing a box that shows 192 selects
             // all of it, so typing 7 trims the text to empty and sets the part to 7.
+            // A character that is no digit, such as the dot between two parts, is dropped and the
+            // part keeps its value.
+            if (!Int32.TryParse(e.Text, out _))
+            {
+                e.Handled = true;
+                return;
+            }
             TrimSelectedText(IpAdr1);
             string adjustedText = AdjustText(IpAdr1, e.Text);
             int correnctValueIp1 = ValidateAndSetIp1(adjustedText);
@@ -306,6 +313,11 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
         private void Ip2TextChanged(object sender, TextCompositionEventArgs e)
         {
             // These are the same steps as for the first part; the third part is the focus target.
+            if (!Int32.TryParse(e.Text, out _))
+            {
+                e.Handled = true;
+                return;
+            }
             TrimSelectedText(IpAdr2);
             string adjustedText = AdjustText(IpAdr2, e.Text);
             int correnctValueIp2 = ValidateAndSetIp2(adjustedText);
@@ -316,6 +328,11 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
         private void Ip3TextChanged(object sender, TextCompositionEventArgs e)
         {
             // These are the same steps as for the first part; the fourth part is the focus target.
+            if (!Int32.TryParse(e.Text, out _))
+            {
+                e.Handled = true;
+                return;
+            }
             TrimSelectedText(IpAdr3);
             string adjustedText = AdjustText(IpAdr3, e.Text);
             int correnctValueIp3 = ValidateAndSetIp3(adjustedText);
@@ -325,6 +342,11 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
 
         private void Ip4TextChanged(object sender, TextCompositionEventArgs e)
         {
+            if (!Int32.TryParse(e.Text, out _))
+            {
+                e.Handled = true;
+                return;
+            }
             TrimSelectedText(IpAdr4);
             string adjustedText = AdjustText(IpAdr4, e.Text);
             int correnctValueIp4 = ValidateAndSetIp4(adjustedText);
