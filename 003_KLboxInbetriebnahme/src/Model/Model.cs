@@ -363,9 +363,10 @@ namespace KLboxInbetriebnahme.Model
         public static Model ReadFromFile(string path)
         {
             Model outPut = new Model();
+            FileStream fs = null;
             try
             {
-                FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
+                fs = new FileStream(path, FileMode.Open, FileAccess.Read);
                 AesCryptoServiceProvider cryptoProvider = new AesCryptoServiceProvider();
                 cryptoProvider.BlockSize = 128;
                 cryptoProvider.KeySize = 256;
@@ -402,11 +403,16 @@ namespace KLboxInbetriebnahme.Model
                         }
                     }
                 }
-                fs.Close();
             }
             catch
             {
                 return outPut;
+            }
+            finally
+            {
+                // The file is closed on failure too.
+                if (fs != null)
+                    fs.Close();
             }
             return outPut;
         }
