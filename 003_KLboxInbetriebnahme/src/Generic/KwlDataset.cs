@@ -127,26 +127,31 @@ namespace KLboxInbetriebnahme.Generic
                                 
                                 // The default CBC mode and PKCS7 padding of
                                 // AesCryptoServiceProvider apply.
-                                AesCryptoServiceProvider provider = new AesCryptoServiceProvider();
-                                provider.BlockSize = 128;
-                                provider.KeySize = 256;
-                                provider.Key = key;
-                                provider.IV = iv;
+                                using (AesCryptoServiceProvider provider = new AesCryptoServiceProvider())
+                                {
+                                    provider.BlockSize = 128;
+                                    provider.KeySize = 256;
+                                    provider.Key = key;
+                                    provider.IV = iv;
 
-                                // Erstelle eine CryptoStream in den Decryptor   
-                                var cryptoStream = new CryptoStream(fs, provider.CreateDecryptor(), CryptoStreamMode.Read);
+                                    // Erstelle eine CryptoStream in den Decryptor   
+                                    using (ICryptoTransform decryptor = provider.CreateDecryptor())
+                                    {
+                                        var cryptoStream = new CryptoStream(fs, decryptor, CryptoStreamMode.Read);
 
-                                // Lese das File in das Dataset ein
-                                XmlSerializer Serializer = new XmlSerializer(typeof(ExportDataset));
+                                        // Lese das File in das Dataset ein
+                                        XmlSerializer Serializer = new XmlSerializer(typeof(ExportDataset));
 
-                                // A wrong key, a corrupt file, or XML of a different shape throws
-                                // here and ends in the catch below, which returns false.
-                                Data = (ExportDataset)Serializer.Deserialize(cryptoStream);
-                                
-                                // alle Datenströme leeren, damit auch wirklich alles raus geschrieben wird
-                                cryptoStream.Flush();
-                                fs.Flush();
-                                return true;
+                                        // A wrong key, a corrupt file, or XML of a different shape throws
+                                        // here and ends in the catch below, which returns false.
+                                        Data = (ExportDataset)Serializer.Deserialize(cryptoStream);
+                                        
+                                        // alle Datenströme leeren, damit auch wirklich alles raus geschrieben wird
+                                        cryptoStream.Flush();
+                                        fs.Flush();
+                                        return true;
+                                    }
+                                }
                             }
                         }
                     }
