@@ -3020,19 +3020,23 @@ namespace KLboxInbetriebnahme.ViewModel
                         try
                         {
                             SelectQuery serialQuery = new SelectQuery("SELECT * FROM Win32_SerialPort");
-                            ManagementObjectSearcher searcher = new ManagementObjectSearcher(connectionScope, serialQuery);
-                            foreach (ManagementObject item in searcher.Get())
+                            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(connectionScope, serialQuery))
+                            using (ManagementObjectCollection serialPorts = searcher.Get())
                             {
-                                string desc = item["Description"].ToString();
-                                string deviceId = item["DeviceID"].ToString();
-                                string pnpDeviceId = item["PNPDeviceID"].ToString();
-
-                                // Both the VID_ and VEN_ spellings of the id are accepted in the
-                                // PNP device id.
-                                if (pnpDeviceId.Contains("VID_24A8") || pnpDeviceId.Contains("VEN_24A8"))
+                                foreach (ManagementObject item in serialPorts)
                                 {
-                                    USBDeviceInfo usbDevice = new USBDeviceInfo(deviceId, pnpDeviceId, desc);
-                                    folder = deviceId;
+                                    string desc = item["Description"].ToString();
+                                    string deviceId = item["DeviceID"].ToString();
+                                    string pnpDeviceId = item["PNPDeviceID"].ToString();
+
+                                    // Both the VID_ and VEN_ spellings of the id are accepted in the
+                                    // PNP device id.
+                                    if (pnpDeviceId.Contains("VID_24A8") || pnpDeviceId.Contains("VEN_24A8"))
+                                    {
+                                        USBDeviceInfo usbDevice = new USBDeviceInfo(deviceId, pnpDeviceId, desc);
+                                        folder = deviceId;
+                                    }
+                                    item.Dispose();
                                 }
                             }
                         }
