@@ -527,8 +527,9 @@ namespace TALTEDEX.Parametereditor
 				this.Graph.Refresh();
 				this.Graph.Invalidate();
 			}
-			catch
+			catch (Exception ex)
 			{
+				Console.WriteLine("Failed to update the graph: " + ex.Message);
 			}
 		}
 		

@@ -1884,7 +1884,8 @@ namespace TALTEDEX.Parametereditor
 
             x = (double)new XDate(DateTime.Now);
 
-            foreach (ParameterPointPairList ppp in GraphParaList)
+            // A copy, so that a graph added on the UI thread meanwhile does not end the loop
+            foreach (ParameterPointPairList ppp in GraphParaList.ToArray())
             {
                 if (ppp.Parameter != null)
                 {
