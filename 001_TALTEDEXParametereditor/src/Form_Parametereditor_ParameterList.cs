@@ -154,7 +154,7 @@ namespace TALTEDEX.Parametereditor
             Sorting = SortOrder.Ascending;
 
             SmallImageList = new ImageList();
-            SmallImageList.Images.Add((System.Drawing.Image)TALTEDEX.Parametereditor.Properties.Resources.Scope);
+            SmallImageList.Images.Add(TALTEDEX.Parametereditor.Properties.Resources.Scope);
 
             ItemDictionary = new Dictionary<Parameter, List<ListViewItem>>();
             
@@ -538,14 +538,13 @@ namespace TALTEDEX.Parametereditor
             if (_ShowValue)
             {
                 ListViewItem.ListViewSubItem subItemValue = new ListViewItem.ListViewSubItem();
-                subItemValue = new ListViewItem.ListViewSubItem();
                 subItemValue.Font = this.Font;
                 if (Expanded && p.SubIDCount == 1 && i > 0)
                 {
                     String val = p.RawValue(0, false);
                     uint val_i = 0;
                     uint.TryParse(val, out val_i);
-                    if ((val_i & ((uint)1 << (int)(i-1))) != 0)
+                    if ((val_i & ((uint)1 << (i-1))) != 0)
                         subItemValue.Text = "1";
                     else
                         subItemValue.Text = "0";
@@ -561,7 +560,6 @@ namespace TALTEDEX.Parametereditor
             if (_ShowDescription)
             {
                 ListViewItem.ListViewSubItem subItemDescription = new ListViewItem.ListViewSubItem();
-                subItemDescription = new ListViewItem.ListViewSubItem();
                 subItemDescription.Font = this.Font;
                 subItemDescription.Text = p.Description;
                 subItemDescription.Tag = new ParameterListViewItemInfo(p, (ushort)i, (ushort)3, 
@@ -572,7 +570,6 @@ namespace TALTEDEX.Parametereditor
             if (_ShowDataType)
             {
                 ListViewItem.ListViewSubItem subItemDataType = new ListViewItem.ListViewSubItem();
-                subItemDataType = new ListViewItem.ListViewSubItem();
                 subItemDataType.Font = this.Font;
                 subItemDataType.Text = p.DataType.ToString();
                 subItemDataType.Tag = new ParameterListViewItemInfo(p, (ushort)i, (ushort)4, 
@@ -583,7 +580,6 @@ namespace TALTEDEX.Parametereditor
             if (_ShowUserComment)
             {
                 ListViewItem.ListViewSubItem subItemUserComment = new ListViewItem.ListViewSubItem();
-                subItemUserComment = new ListViewItem.ListViewSubItem();
                 subItemUserComment.Font = this.Font;
                 if (p.SubIDCount == 1 && p.AllUserComments != null && p.AllUserComments.Count > 1)
                 {
@@ -614,7 +610,7 @@ namespace TALTEDEX.Parametereditor
             if (p.SubIDCount > 1)  // Bitfeld  hier ist unterschieden zwischen Expanded und nicht expanded
             {
                 bool Expanded = false;
-                bool expanded = ExpandedParameters.TryGetValue(p, out Expanded);
+                ExpandedParameters.TryGetValue(p, out Expanded);
 
                 if (Expanded)
                 {
@@ -638,7 +634,7 @@ namespace TALTEDEX.Parametereditor
             else if (p.AllUserComments != null && p.AllUserComments.Count > 1)  // Bit u16-Enumeration, u32-Enumeration u8-Enumeration
             {
                 bool Expanded = false;
-                bool expanded = ExpandedParameters.TryGetValue(p, out Expanded);
+                ExpandedParameters.TryGetValue(p, out Expanded);
                 if (Expanded)
                 {
                     int AnzahlBitfeldElemente = ParameterAnzahlBitfeldElemente(p) + 1;
@@ -707,7 +703,7 @@ namespace TALTEDEX.Parametereditor
                                 String SubText;
                                 uint val_i = 0;
                                 uint.TryParse(val, out val_i);
-                                if ((val_i & ((uint)1 << (int)(SubInfo.ParameterSubID - 1))) != 0)
+                                if ((val_i & ((uint)1 << (SubInfo.ParameterSubID - 1))) != 0)
                                     SubText = "1";
                                 else
                                     SubText = "0";

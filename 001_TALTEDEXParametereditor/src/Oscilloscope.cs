@@ -128,10 +128,9 @@ namespace TALTEDEX.Parametereditor
 		
 		private PointPairList SelectTimeFrame(PointPairList p, DateTime min_time)
 		{
-			PointPairList returnlist = p as PointPairList;
 			PointPairList xlist = new PointPairList();
 
-			foreach(PointPair x in returnlist)
+			foreach(PointPair x in p)
 			{
 				ZedGraph.XDate dt = new ZedGraph.XDate(x.X);
 				if(dt.DateTime.CompareTo(min_time) >= 0)
@@ -734,9 +733,7 @@ namespace TALTEDEX.Parametereditor
 		
 		public override string ToString()
 		{
-			string buff;
-			buff = SampleRate + " s";
-			return buff;
+			return SampleRate + " s";
 		}
 		
 		public SampleRateItem(int SampleRate)

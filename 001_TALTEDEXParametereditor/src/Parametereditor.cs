@@ -242,7 +242,6 @@ namespace TALTEDEX.Parametereditor
         {
             ParameterListView v = (ParameterListView)sender;
 
-            ParameterListView.ParameterListViewItemClickEventArgs ce = (ParameterListView.ParameterListViewItemClickEventArgs)e;
             ParameterListView_CreateCustomEditControl(v);
         }
 
@@ -336,8 +335,6 @@ namespace TALTEDEX.Parametereditor
             ParameterListView.ParameterListViewItemClickEventArgs ce = (ParameterListView.ParameterListViewItemClickEventArgs)e;
             
             
-
-            ParameterListView.ParameterListViewItemInfo p = ce.Info;
 
             ParameterListView v = (ParameterListView)sender;
 
@@ -485,8 +482,7 @@ namespace TALTEDEX.Parametereditor
 
             if (!de.Device.isInitialized)
             {
-                bool d = de.Device.DeviceInitialize(true,false);
-                if (!d)
+                if (!de.Device.DeviceInitialize(true,false))
                 {
                     Console.WriteLine("Error while initialising device");
                     return;
@@ -568,7 +564,7 @@ namespace TALTEDEX.Parametereditor
                 TreeNodeInfo ni = targetNode.Tag as TreeNodeInfo;
                 ParameterListView.ParameterListViewItemInfo pi = (ParameterListView.ParameterListViewItemInfo)dragnode.Tag;
 
-                if ((int)ni.Device.ConnectionType != (int)TALTEDEX.Interface.Device.CommInterfaceType.FILE) return;
+                if (ni.Device.ConnectionType != TALTEDEX.Interface.Device.CommInterfaceType.FILE) return;
 
                 // Parameter-Daten aus altem ins neue Device kopieren
                 Parameter p = pi.Parameter.CopyParameterToDevice(ni.Device);
@@ -726,7 +722,7 @@ namespace TALTEDEX.Parametereditor
 
                 ToolStripMenuItem t = new ToolStripMenuItem();
                 t.Text = d.Description;
-                t.Tag = (object)d;
+                t.Tag = d;
                 t.Click += new EventHandler(WriteToDevice_Click);
                 writeToDeviceToolStripMenuItem.DropDownItems.Add(t);
             }
@@ -1008,7 +1004,7 @@ namespace TALTEDEX.Parametereditor
             System.Windows.Forms.TreeNode dtn = new System.Windows.Forms.TreeNode(rname);
 
             TreeNodeInfo di = new TreeNodeInfo(dev, null);
-            dtn.Tag = (object)di;
+            dtn.Tag = di;
             dtn.ImageIndex = 0;
 
             List<TreeNode> tnl = new List<TreeNode>();
@@ -1017,7 +1013,7 @@ namespace TALTEDEX.Parametereditor
             {
                 TreeNode tn = new System.Windows.Forms.TreeNode(Gru.Name);
                 tn.ToolTipText = Gru.Details;
-                tn.Tag = (object)new TreeNodeInfo(dev, Gru);
+                tn.Tag = new TreeNodeInfo(dev, Gru);
                 tn.ImageIndex = 1;
                 tn.SelectedImageIndex = 1;
                 tn.ContextMenuStrip = contextMenuStripGroup;
@@ -1100,7 +1096,7 @@ namespace TALTEDEX.Parametereditor
             {
                 ToolStripMenuItem t = new ToolStripMenuItem();
                 t.Text = w.Text;
-                t.Tag = (object)w;
+                t.Tag = w;
 
                 t.Click += new EventHandler(AddToGraphToolStripMenuItem_Click);
                 ScopeStripMenuItem.DropDownItems.Add(t);
@@ -1231,7 +1227,7 @@ namespace TALTEDEX.Parametereditor
             while (i < ListViews.Count)
             {
                 DockParaListView c = ListViews[i];
-                if ((int)c.Device.ConnectionType == (int)Device.CommInterfaceType.FILE) c.Close();
+                if (c.Device.ConnectionType == Device.CommInterfaceType.FILE) c.Close();
 
                 else i++;
             }
@@ -1593,7 +1589,7 @@ namespace TALTEDEX.Parametereditor
                     {
                         while (true)
                         {
-                            Parameter Para = new Parameter(1);
+                            Parameter Para;
                             if (rs.SelectedDevice.Parameters.TryGetValue((ushort)(60000 + idcount), out Para)) idcount++;
                             else break;
                         }
@@ -1902,9 +1898,8 @@ namespace TALTEDEX.Parametereditor
                         double y = Convert.ToDouble(((object[])ppp.Parameter.Data)[ppp.SubID]);
                         ppp.PointPairList.Add(x, y);
                     }
-                    catch (InvalidCastException ex) 
+                    catch (InvalidCastException) 
                     {
-                        string xx = ex.Message;
                     }
 
 

@@ -30,12 +30,6 @@ namespace TALTEDEX.Interface
         // The write bits of AccessModes; the bits between are the read bits
         const int WriteAccess = 170;
 
-        // A parameter of no device (a new offline one)
-        public Parameter(ushort subIdCount)
-            : this(new Device(), 0, 0, string.Empty, string.Empty, string.Empty, subIdCount, DataTypes.STR, 0, string.Empty)
-        {
-        }
-
         public Parameter(Device device, ushort groupId, ushort parameterId, string name, string description,
                          string unit, ushort subIdCount, DataTypes dataType, ushort accessModes, string mnemonik)
         {
