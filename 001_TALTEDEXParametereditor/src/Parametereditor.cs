@@ -2194,10 +2194,10 @@ namespace TALTEDEX.Parametereditor
         {
             this.InvokeDeviceReset -= new EventHandler(ResetSelectedDevice);
 
-            InfoBox ibDerpdeDerp = new InfoBox("Reset device", "waiting for device to reset.", string.Empty, string.Empty, InfoBox.InfoBoxButtons.None, InfoBox.InfoBoxIcons.Information);
+            InfoBox ibWaiting = new InfoBox("Reset device", "waiting for device to reset.", string.Empty, string.Empty, InfoBox.InfoBoxButtons.None, InfoBox.InfoBoxIcons.Information);
             try
             {
-                ibDerpdeDerp.Show();
+                ibWaiting.Show();
 
                 {
                     Parameter pCmdReg;
@@ -2235,7 +2235,7 @@ namespace TALTEDEX.Parametereditor
             }
             finally
             {
-                ibDerpdeDerp.Close();
+                ibWaiting.Close();
             }
 
         }
