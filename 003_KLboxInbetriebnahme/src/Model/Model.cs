@@ -172,7 +172,7 @@ namespace KLboxInbetriebnahme.Model
             }
             else
             {
-                OnDeviceConnectionLost((Model)this, EventArgs.Empty);
+                OnDeviceConnectionLost(this, EventArgs.Empty);
                 UpdateProcessDataTimer.Stop();
                 return;
             }

@@ -641,7 +641,7 @@ namespace KLboxInbetriebnahme.Model
     public class ParameterHomeLeftGroup : ParameterBase
     {
         public string IconPath { get; set; }
-        public bool IsVisible { get { bool result = true; return result; } set { bool help = value;  }}
+        public bool IsVisible { get { return true; } set { } }
         public override string Name { get; set; }
 
         public override string Value

@@ -484,18 +484,18 @@ namespace KLboxInbetriebnahme.Model
         private string CreateActNameStringEnOcean(Device dev, ushort SubId)
         {
             // ParameterID 980 ist die Anzahl aller ENOCEAN devcices
-            dev.Parameters[(ushort)980].ReadFromDevice();
+            dev.Parameters[980].ReadFromDevice();
             // The count is always read at sub-index 0, whatever the slot; unparseable text is
             // treated as 0.
-            string anzahl = dev.Parameters[(ushort)980].RawValue(0, false);
+            string anzahl = dev.Parameters[980].RawValue(0, false);
             ushort valAnzahl = 0;
             ushort.TryParse(anzahl, out valAnzahl);
             
             if(valAnzahl>0)
             {
                 // ParameterID 987 ist die Geraete-ID des EnOcean-Device
-                dev.Parameters[(ushort)987].ReadFromDevice();
-                string ret = dev.Parameters[(ushort)987].RawValue(SubId, false);
+                dev.Parameters[987].ReadFromDevice();
+                string ret = dev.Parameters[987].RawValue(SubId, false);
                 // The id text is parsed as hexadecimal only to test it for zero; the unparsed text
                 // is what gets shown.
                 uint id = Convert.ToUInt32(ret, 16);
@@ -551,8 +551,8 @@ namespace KLboxInbetriebnahme.Model
         /// </summary>
         private string CreateActValueStringEnOcean(Device dev, ushort SubId)
         {
-            dev.Parameters[(ushort)980].ReadFromDevice();
-            string anzahl = dev.Parameters[(ushort)980].RawValue(0, false);
+            dev.Parameters[980].ReadFromDevice();
+            string anzahl = dev.Parameters[980].RawValue(0, false);
             ushort valAnzahl=0;
             ushort.TryParse(anzahl, out valAnzahl);
 
@@ -560,10 +560,10 @@ namespace KLboxInbetriebnahme.Model
 
             if (valAnzahl > 0)
             {
-                dev.Parameters[(ushort)995].ReadFromDevice();
-                dev.Parameters[(ushort)993].ReadFromDevice();
-                dev.Parameters[(ushort)994].ReadFromDevice();
-                string types = dev.Parameters[(ushort)995].RawValue(SubId, false);
+                dev.Parameters[995].ReadFromDevice();
+                dev.Parameters[993].ReadFromDevice();
+                dev.Parameters[994].ReadFromDevice();
+                string types = dev.Parameters[995].RawValue(SubId, false);
 
                 byte valType=0;
                 // The type text is parsed as hex as in ReadFromDevice; unparseable text leaves
@@ -653,29 +653,29 @@ namespace KLboxInbetriebnahme.Model
         public override void ReadFromDevice(TALTEDEX.Interface.Device dev, ParameterCrawler crawler)
         {
             // SubId selects the sensor slot in every per-slot parameter read below.
-            dev.Parameters[(ushort)987].ReadFromDevice();            
-            DeviceId = dev.Parameters[(ushort)987].ReadFromDevice<uint>(SubId);
+            dev.Parameters[987].ReadFromDevice();            
+            DeviceId = dev.Parameters[987].ReadFromDevice<uint>(SubId);
 
-            dev.Parameters[(ushort)988].ReadFromDevice();
-            dev.Parameters[(ushort)989].ReadFromDevice();
-            dev.Parameters[(ushort)990].ReadFromDevice();
+            dev.Parameters[988].ReadFromDevice();
+            dev.Parameters[989].ReadFromDevice();
+            dev.Parameters[990].ReadFromDevice();
 
             // The three EEP bytes come from parameters 988, 989 and 990 at the same slot, and each
             // setter also refreshes EEPstring.
-            eepRORG = dev.Parameters[(ushort)988].ReadFromDevice<byte>(SubId);
-            eepFUNC = dev.Parameters[(ushort)989].ReadFromDevice<byte>(SubId);
-            eepTYP = dev.Parameters[(ushort)990].ReadFromDevice<byte>(SubId);
+            eepRORG = dev.Parameters[988].ReadFromDevice<byte>(SubId);
+            eepFUNC = dev.Parameters[989].ReadFromDevice<byte>(SubId);
+            eepTYP = dev.Parameters[990].ReadFromDevice<byte>(SubId);
 
 
-            dev.Parameters[(ushort)991].ReadFromDevice();
+            dev.Parameters[991].ReadFromDevice();
             // The name code is turned into text later by SensorNameString through
             // SensorTypesListed.
-            SensorName = dev.Parameters[(ushort)991].ReadFromDevice<byte>(SubId);
+            SensorName = dev.Parameters[991].ReadFromDevice<byte>(SubId);
 
-            dev.Parameters[(ushort)995].ReadFromDevice();
+            dev.Parameters[995].ReadFromDevice();
             // The type byte is taken as hex text; unparseable text leaves val at 0, so both
             // measurement types show "Kein Messwert".
-            string st = dev.Parameters[(ushort)995].RawValue(SubId, false);
+            string st = dev.Parameters[995].RawValue(SubId, false);
 
             byte val;
             byte.TryParse(st,System.Globalization.NumberStyles.HexNumber,null, out val);
@@ -683,16 +683,16 @@ namespace KLboxInbetriebnahme.Model
             Measurement1Type = (byte) ((val & 0xF));						    // lower part of Measurement Value
             Measurement2Type = (byte) ((val >> 4) & 0xF);						// higher part of Measurement Value
 
-            dev.Parameters[(ushort)993].ReadFromDevice();
-            dev.Parameters[(ushort)994].ReadFromDevice();
+            dev.Parameters[993].ReadFromDevice();
+            dev.Parameters[994].ReadFromDevice();
 
             // Raw float readings whose meaning depends on the matching measurement type; the
             // ValueString properties round them to one decimal.
-            Measurement1Value = dev.Parameters[(ushort)993].ReadFromDevice<float>(SubId);
-            Measurement2Value = dev.Parameters[(ushort)994].ReadFromDevice<float>(SubId);            
+            Measurement1Value = dev.Parameters[993].ReadFromDevice<float>(SubId);
+            Measurement2Value = dev.Parameters[994].ReadFromDevice<float>(SubId);            
 
-            dev.Parameters[(ushort)992].ReadFromDevice();
-            DeviceStatus = dev.Parameters[(ushort)992].ReadFromDevice<byte>(SubId);
+            dev.Parameters[992].ReadFromDevice();
+            DeviceStatus = dev.Parameters[992].ReadFromDevice<byte>(SubId);
 
             // Both helpers perform further device reads of the sensor count and of slot
             // parameters, chosen by Identifier.

@@ -71,7 +71,6 @@ namespace KLboxInbetriebnahme.Model
         {
             get
             {
-                string errorTranslation =  "";
                 string[] ss = (RawValue ?? "").Split('|');
 
                 if (ss != null)
@@ -93,8 +92,7 @@ namespace KLboxInbetriebnahme.Model
                         // lets compare the id's 
                         if (e.ErrorId == number && e.ErrorSubId == desc)
                         {
-                            errorTranslation = e.ErrorText;
-                            return errorTranslation;
+                            return e.ErrorText;
                         }
                     }
                 }

@@ -198,11 +198,9 @@ namespace KLboxInbetriebnahme.ViewModel
             {
                 FactoryProgressValue = actualProgress.Progress.Value;
             }
-            // The enum is converted to int and then to uint, so it can be compared with and stored
-            // in the uint field.
-            if ((uint)(int)actualProgress.State != this._FactoryProgressState)
+            if ((uint)actualProgress.State != this._FactoryProgressState)
             {
-                FactoryProgressState = (uint)(int)actualProgress.State;
+                FactoryProgressState = (uint)actualProgress.State;
             }
         }
 
@@ -1080,7 +1078,7 @@ namespace KLboxInbetriebnahme.ViewModel
                             // over.
                             this.SelectedZp.AuswahlTargetTage = ((ParameterScheduleCopy)param).AuswahlZielTageBoolean.DeepClone();
                             ((ParameterScheduleCopy)param).StoreZp = this.SelectedZp;
-							KLboxModel.WriteParameterToDevice((param));
+							KLboxModel.WriteParameterToDevice(param);
 							// go back to root-groups which is one before ViewStack.Count
 							SelectedParameter = null;
 							do
@@ -1162,7 +1160,7 @@ namespace KLboxInbetriebnahme.ViewModel
 							// Leaving earlier therefore never changes the copy's RawValue.
 							param.RawValue = this.SelectedValueString.Key;
 							OnPropertyChanged("IsBackButtonVisible");
-							KLboxModel.WriteParameterToDevice((EditableParameterBase)param);
+							KLboxModel.WriteParameterToDevice(param);
 							StoreData();
 							PopMenueStack();
 							OnPropertyChanged("IsOkButtonVisible");

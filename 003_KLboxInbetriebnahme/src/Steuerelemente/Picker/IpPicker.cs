@@ -303,7 +303,7 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
             }
             TrimSelectedText(IpAdr1);
             string adjustedText = AdjustText(IpAdr1, e.Text);
-            int correnctValueIp1 = ValidateAndSetIp1(adjustedText);
+            ValidateAndSetIp1(adjustedText);
             AdjustCarretIndexOrMoveToNeighbour(IpAdr1, IpAdr2);
             // Handled stops the TextBox from inserting the character itself. Apart from the
             // trimming above, the keystroke's only effect is the part value set here.
@@ -320,7 +320,7 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
             }
             TrimSelectedText(IpAdr2);
             string adjustedText = AdjustText(IpAdr2, e.Text);
-            int correnctValueIp2 = ValidateAndSetIp2(adjustedText);
+            ValidateAndSetIp2(adjustedText);
             AdjustCarretIndexOrMoveToNeighbour(IpAdr2, IpAdr3);
             e.Handled = true;
         }
@@ -335,7 +335,7 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
             }
             TrimSelectedText(IpAdr3);
             string adjustedText = AdjustText(IpAdr3, e.Text);
-            int correnctValueIp3 = ValidateAndSetIp3(adjustedText);
+            ValidateAndSetIp3(adjustedText);
             AdjustCarretIndexOrMoveToNeighbour(IpAdr3, IpAdr4);
             e.Handled = true;
         }
@@ -349,7 +349,7 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
             }
             TrimSelectedText(IpAdr4);
             string adjustedText = AdjustText(IpAdr4, e.Text);
-            int correnctValueIp4 = ValidateAndSetIp4(adjustedText);
+            ValidateAndSetIp4(adjustedText);
             // The fourth part has no right neighbour, so focus stays here after typing.
             AdjustCarretIndexOrMoveToNeighbour(IpAdr4, null);
             e.Handled = true;
