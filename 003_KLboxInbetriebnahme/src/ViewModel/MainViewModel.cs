@@ -2289,9 +2289,9 @@ namespace KLboxInbetriebnahme.ViewModel
 
 							if (SelectedParameter.GetType() == typeof(ParameterIpAdr))
 							{
-								ParameterIpAdrEditViewTypeViewModel iparameterAdrEditViewModel = new ParameterIpAdrEditViewTypeViewModel();
-								iparameterAdrEditViewModel.Parameter = this.SelectedParameter;
-								this.ViewStack.Push(iparameterAdrEditViewModel);
+								ParameterIpAdrEditViewTypeViewModel parameterIpAdrEditViewModel = new ParameterIpAdrEditViewTypeViewModel();
+								parameterIpAdrEditViewModel.Parameter = this.SelectedParameter;
+								this.ViewStack.Push(parameterIpAdrEditViewModel);
 							}
 
 							// The child cache is dropped after a screen was opened, so the next
@@ -2997,9 +2997,9 @@ namespace KLboxInbetriebnahme.ViewModel
 			if (paraInterface.Devices.Count > 0)
 			{
 				Device deviceToConnect = null;
-				Device firstMZR = null;
-				Device firstBox = null;
-                string folder = string.Empty;
+				Device mzrDevice = null;
+				Device boxDevice = null;
+                string serialPortString = string.Empty;
 
 				foreach (Device device in paraInterface.Devices)
 				{
@@ -3008,7 +3008,7 @@ namespace KLboxInbetriebnahme.ViewModel
 					device.DeviceInitialize(true, true);
 					if (device.Name.Contains("MZR") || device.Name.Contains("MZB Interface"))
 					{
-						firstMZR = device;
+						mzrDevice = device;
                         // Queries Win32_SerialPort for a port whose PNP device id contains the id
                         // used in the first USB search. Its DeviceID, for example 'COM5', becomes
                         // the port string that ConnectDevice actions use. When several ports match
@@ -3032,7 +3032,7 @@ namespace KLboxInbetriebnahme.ViewModel
                                     if (pnpDeviceId.Contains("VID_24A8") || pnpDeviceId.Contains("VEN_24A8"))
                                     {
                                         USBDeviceInfo usbDevice = new USBDeviceInfo(deviceId, pnpDeviceId, desc);
-                                        folder = deviceId;
+                                        serialPortString = deviceId;
                                     }
                                     item.Dispose();
                                 }
@@ -3047,27 +3047,27 @@ namespace KLboxInbetriebnahme.ViewModel
                         
 					}
 					else if (device.Name.Contains("Box") || device.Name.Contains("MultiZoneBox"))
-						firstBox = device;
+						boxDevice = device;
 				}
 
 				// The interface device is preferred; the box is used only when no interface device
 				// was found.
-				if (firstMZR != null)
+				if (mzrDevice != null)
 				{
-					deviceToConnect = firstMZR;
-					// The model is replaced by one read from the interface content folder, and
+					deviceToConnect = mzrDevice;
+					// The model is replaced by one read from the interface content serialPortString, and
 					// connection loss is routed to DeviceConnectionLost.
 					KLboxModel = Model.Model.ReadFromDir("InterfaceContent");
 					KLboxModel.OnDeviceConnectionLost = new EventHandler(this.DeviceConnectionLost);
-                    KLboxModel.SerialInterfacePortString = folder;
+                    KLboxModel.SerialInterfacePortString = serialPortString;
 				}
 				else
 				{
 					// With neither kind present deviceToConnect stays null. The model is then not
 					// replaced, and the connection screen remains.
-					if (firstBox != null)
+					if (boxDevice != null)
 					{
-						deviceToConnect = firstBox;
+						deviceToConnect = boxDevice;
 						KLboxModel = Model.Model.ReadFromDir("BoxContent");
 						KLboxModel.OnDeviceConnectionLost = new EventHandler(this.DeviceConnectionLost);
 					}
