@@ -323,16 +323,16 @@ namespace KLboxInbetriebnahme.Generic
                 {
                     // The value is unboxed as uint, so the stored type must be exactly uint or the
                     // catch returns false.
-                    UInt32 x801E04DE = crawler.ReadFromDevice<uint>(521, 0);
+                    UInt32 hinweisBits = crawler.ReadFromDevice<uint>(521, 0);
                     // The five masks together clear bits 0 to 4, so those flags never count as an
                     // active hint: a raw value of 0x1F gives false, while 0x20 gives true.
-                    x801E04DE &= 0xFFFFFFFE; //Luft-EWT im Schutz aktiv
-                    x801E04DE &= 0xFFFFFFFD; //Luft-EWT im Schutz aktiv
-                    x801E04DE &= 0xFFFFFFFB; //Sole-EWT im Weinterschutz
-                    x801E04DE &= 0xFFFFFFF7; //Sole-EWT im Kuehlbetrieb
-                    x801E04DE &= 0xFFFFFFEF; //Sole-EWT im Kuehlbetrieb
+                    hinweisBits &= 0xFFFFFFFE; //Luft-EWT im Schutz aktiv
+                    hinweisBits &= 0xFFFFFFFD; //Luft-EWT im Schutz aktiv
+                    hinweisBits &= 0xFFFFFFFB; //Sole-EWT im Weinterschutz
+                    hinweisBits &= 0xFFFFFFF7; //Sole-EWT im Kuehlbetrieb
+                    hinweisBits &= 0xFFFFFFEF; //Sole-EWT im Kuehlbetrieb
 
-                    if (x801E04DE != 0)
+                    if (hinweisBits != 0)
                         return true;
                     return false;
                 }

@@ -201,14 +201,14 @@ namespace KLboxInbetriebnahme.Model
                 if (para != null && para.GetType() == typeof(ParameterInbetriebnahmeAbschluss))
                 {
                     ParameterInbetriebnahmeAbschluss inbetriebnahmeParameter = para as ParameterInbetriebnahmeAbschluss;
-                    FolderBrowserDialog FileDialog = new FolderBrowserDialog();
+                    FolderBrowserDialog FolderDialog = new FolderBrowserDialog();
 
-                    FileDialog.Description = "Speicherpfad auswählen";
-                    var result = FileDialog.ShowDialog();
+                    FolderDialog.Description = "Speicherpfad auswählen";
+                    var result = FolderDialog.ShowDialog();
                     if (result != System.Windows.Forms.DialogResult.OK)
                         return;
 
-                    ProtocollGenerator gen = new ProtocollGenerator(Device, FileDialog.SelectedPath, inbetriebnahmeParameter);
+                    ProtocollGenerator gen = new ProtocollGenerator(Device, FolderDialog.SelectedPath, inbetriebnahmeParameter);
 
                     foreach (ParameterBase elem in CompleteParameterList)
                         gen.AddParameterListElement(elem);
@@ -379,10 +379,10 @@ namespace KLboxInbetriebnahme.Model
                 {
                     var reader = new BinaryReader(entry.Open(), Encoding.UTF7);
                     MemoryStream str = new MemoryStream(reader.ReadBytes((int)entry.Length));
-                    var XmlReader = new StreamReader(str, Encoding.UTF7);
+                    var streamReader = new StreamReader(str, Encoding.UTF7);
                     XmlSerializer serializer = new XmlSerializer(typeof(Model));
-                    Model FileCPL = (Model)serializer.Deserialize(XmlReader);
-                    XmlReader.Close();
+                    Model FileCPL = (Model)serializer.Deserialize(streamReader);
+                    streamReader.Close();
                     foreach (var elem in FileCPL.CompleteParameterList)
                     {
                         outPut.CompleteParameterList.Add(elem);
@@ -464,9 +464,9 @@ namespace KLboxInbetriebnahme.Model
                         DirectoryInfo dir = new DirectoryInfo(entry);
                         if(dir.Attributes.HasFlag(FileAttributes.Hidden))
                             continue;
-                        List<String> FileList2 = new List<string>();
-                        FileList2.AddRange(Directory.GetFiles(entry));
-                        if (FileList2.Count != 0)
+                        List<String> GroupFileList = new List<string>();
+                        GroupFileList.AddRange(Directory.GetFiles(entry));
+                        if (GroupFileList.Count != 0)
                         {
                             groupId++;
                             ParameterGroup newGroup = new ParameterGroup();
@@ -487,9 +487,9 @@ namespace KLboxInbetriebnahme.Model
                             newGroup.EnabledDependency.Add(newDepend);
                             newGroup.EnabledStyleDependency.Add(newDepend);
                             newGroup.VisibilityDependency.Add(newDepend);
-                            for (int i = 0; i < FileList2.Count; i++)
+                            for (int i = 0; i < GroupFileList.Count; i++)
                             {
-                                FileInfo file = new FileInfo(FileList2[i]);
+                                FileInfo file = new FileInfo(GroupFileList[i]);
                                 if(file.Attributes.HasFlag(FileAttributes.Hidden))
                                     continue;
                                 if (!file.Extension.Equals(".pdf", StringComparison.OrdinalIgnoreCase))
@@ -513,14 +513,14 @@ namespace KLboxInbetriebnahme.Model
                                 newPara.VisibilityDependency.Add(newDepend);
 
                                 newPara.ParameterStates = new List<ParameterValueState>();
-                                ParameterValueState state = new ParameterValueState();
-                                ParameterValueState state2 = new ParameterValueState();
-                                state.Key = FileList2[i];
-                                state2.Key = "";
-                                state2.Value = "nein";
-                                state.Value = "ja";
-                                newPara.ParameterStates.Add(state);
-                                newPara.ParameterStates.Add(state2);
+                                ParameterValueState stateJa = new ParameterValueState();
+                                ParameterValueState stateNein = new ParameterValueState();
+                                stateJa.Key = GroupFileList[i];
+                                stateNein.Key = "";
+                                stateNein.Value = "nein";
+                                stateJa.Value = "ja";
+                                newPara.ParameterStates.Add(stateJa);
+                                newPara.ParameterStates.Add(stateNein);
 
                                 outPut.CompleteParameterList.Add(newPara);
                             }

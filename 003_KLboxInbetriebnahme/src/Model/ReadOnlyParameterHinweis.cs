@@ -43,7 +43,7 @@ namespace KLboxInbetriebnahme.Model
             get
             {
                 int rawVal;
-                int myInt;
+                int intStateVal;
                 // RawValue or a Key that is not an integer parses as 0, so an unparseable RawValue
                 // matches the entry whose Key is "0". The first matching entry wins, and "-" is
                 // returned when nothing matches or the list is empty.
@@ -51,8 +51,8 @@ namespace KLboxInbetriebnahme.Model
 
                 foreach (ParameterValueState ps in ParameterStates)
                 {
-                    int.TryParse(ps.Key, out myInt);
-                    if (rawVal == myInt)
+                    int.TryParse(ps.Key, out intStateVal);
+                    if (rawVal == intStateVal)
                     {
                         return ps.Value;
                     }

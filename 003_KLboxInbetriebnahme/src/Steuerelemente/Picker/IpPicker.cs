@@ -480,14 +480,14 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
         private int ValidateAndSetIp1(string text)
         {
 
-            int newValue2 = 0;
-            Int32.TryParse(text, out newValue2);
-            if (newValue2 > IpMaxValue)
-                newValue2 = IpMaxValue;
-            if (newValue2 < IpMinValue)
-                newValue2 = IpMinValue;
-            SelectedIp1 = newValue2;
-            return newValue2;
+            int newValue = 0;
+            Int32.TryParse(text, out newValue);
+            if (newValue > IpMaxValue)
+                newValue = IpMaxValue;
+            if (newValue < IpMinValue)
+                newValue = IpMinValue;
+            SelectedIp1 = newValue;
+            return newValue;
         }
 
         /// <summary>
@@ -496,14 +496,14 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
         private int ValidateAndSetIp2(string text)
         {
 
-            int newValue2 = 0;
-            Int32.TryParse(text, out newValue2);
-            if (newValue2 > IpMaxValue)
-                newValue2 = IpMaxValue;
-            if (newValue2 < IpMinValue)
-                newValue2 = IpMinValue;
-            SelectedIp2 = newValue2;
-            return newValue2;
+            int newValue = 0;
+            Int32.TryParse(text, out newValue);
+            if (newValue > IpMaxValue)
+                newValue = IpMaxValue;
+            if (newValue < IpMinValue)
+                newValue = IpMinValue;
+            SelectedIp2 = newValue;
+            return newValue;
         }
 
         /// <summary>
@@ -512,14 +512,14 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
         private int ValidateAndSetIp3(string text)
         {
 
-            int newValue2 = 0;
-            Int32.TryParse(text, out newValue2);
-            if (newValue2 > IpMaxValue)
-                newValue2 = IpMaxValue;
-            if (newValue2 < IpMinValue)
-                newValue2 = IpMinValue;
-            SelectedIp3 = newValue2;
-            return newValue2;
+            int newValue = 0;
+            Int32.TryParse(text, out newValue);
+            if (newValue > IpMaxValue)
+                newValue = IpMaxValue;
+            if (newValue < IpMinValue)
+                newValue = IpMinValue;
+            SelectedIp3 = newValue;
+            return newValue;
         }
 
         /// <summary>
@@ -528,14 +528,14 @@ namespace KLboxInbetriebnahme.Steuerelemente.Picker
         private int ValidateAndSetIp4(string text)
         {
 
-            int newValue2 = 0;
-            Int32.TryParse(text, out newValue2);
-            if (newValue2 > IpMaxValue)
-                newValue2 = IpMaxValue;
-            if (newValue2 < IpMinValue)
-                newValue2 = IpMinValue;
-            SelectedIp4 = newValue2;
-            return newValue2;
+            int newValue = 0;
+            Int32.TryParse(text, out newValue);
+            if (newValue > IpMaxValue)
+                newValue = IpMaxValue;
+            if (newValue < IpMinValue)
+                newValue = IpMinValue;
+            SelectedIp4 = newValue;
+            return newValue;
         }
 
         /// <summary>
