@@ -3055,7 +3055,7 @@ namespace KLboxInbetriebnahme.ViewModel
 				if (mzrDevice != null)
 				{
 					deviceToConnect = mzrDevice;
-					// The model is replaced by one read from the interface content serialPortString, and
+					// The model is replaced by one read from the interface content folder, and
 					// connection loss is routed to DeviceConnectionLost.
 					KLboxModel = Model.Model.ReadFromDir("InterfaceContent");
 					KLboxModel.OnDeviceConnectionLost = new EventHandler(this.DeviceConnectionLost);
